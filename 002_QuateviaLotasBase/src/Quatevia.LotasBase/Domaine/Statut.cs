@@ -1,0 +1,9 @@
+namespace Quatevia.LotasBase.Domaine
+{
+    //Statut d'une opération
+    public enum Statut
+    {
+        Inactive=0,
+        Active=1
+    }
+}
