@@ -76,7 +76,7 @@ namespace Quatevia.FinessPeriode
                 // Charger la liste des finess
                 ListFiness = null;
                 ListFiness = new List<string>();
-                string CheminLst = CheminFiness + "\\FINESS.LST";
+                string CheminLst = CheminFiness + "/FINESS.LST";
                 if (!File.Exists(CheminLst))
                 {
                     return false;
