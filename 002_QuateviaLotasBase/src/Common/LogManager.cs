@@ -52,6 +52,7 @@ namespace Quatevia.LotasBase.Common
                         repName = @"\TrameSQL.txt";
                     }
                     (app as log4net.Appender.FileAppender).File = rep + repName;
+                    app.ActivateOptions();
                 }
                 niveau = 0;
                 bstart = false;

@@ -4,6 +4,8 @@ namespace Quatevia.LotasBase.Domaine
     public enum Statut
     {
         Inactive=0,
-        Active=1
+        Active=1,
+        Public=2,
+        PSPH=3
     }
 }

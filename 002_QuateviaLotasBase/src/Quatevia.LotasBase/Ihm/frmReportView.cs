@@ -3,13 +3,12 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using ReportView;
 
 namespace Quatevia.LotasBase.Ihm
 {
 	public class frmReportView : Form
 	{
-		private Module _moduleRapport;
+		private ReportView.Module _moduleRapport;
 
 		private string _repertoireTravail;
 
@@ -23,9 +22,9 @@ namespace Quatevia.LotasBase.Ihm
 
 		private IContainer components;
 
-		private ReportView.ReportView reportView1;
+		private ReportView reportView1;
 
-		public Module ModuleRapport
+		public ReportView.Module ModuleRapport
 		{
 			get
 			{
@@ -143,7 +142,7 @@ namespace Quatevia.LotasBase.Ihm
 
 		private void InitializeComponent()
 		{
-			reportView1 = new ReportView.ReportView();
+			reportView1 = new ReportView();
 			SuspendLayout();
 			reportView1.Dock = DockStyle.Fill;
 			reportView1.Location = new Point(0, 0);

@@ -222,7 +222,7 @@ namespace Quatevia.LotasBase
                     config.LoadFromFile();
                     Basket basketOut = new Basket("");
                     basketOut.AddFile(NomArchc);
-                    config.EpmsiURL = StringLookup.GetString(490);
+                    config.EpmsiURL = ConfigurationManager.AppSettings[StringLookup.GetString(490)];
 
                     if (ClientTransmitter.TransmitBasket(basketOut, config))
                     {

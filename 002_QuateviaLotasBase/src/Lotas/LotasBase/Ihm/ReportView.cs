@@ -167,10 +167,10 @@ namespace Quatevia.LotasBase.Ihm
                     {
                         File.Delete(RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierhtml);
                     }
-                    DataSetXml.WriteXml(RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierhtml);
+                    DataSetXml.WriteXml(RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierxml);
                     XslCompiledTransform Transformateur = new XslCompiledTransform();
                     Transformateur.Load(Application.StartupPath + ResourceStrings.StringLookup.GetString(4078));
-                    Transformateur.Transform(RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierhtml, RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierhtml);
+                    Transformateur.Transform(RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierxml, RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierhtml);
                     wbCompteRenduAnapath.Url = new Uri(RepertoireTravail + System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.StringLookup.GetString(4050)] + Nomfichierhtml);
                 }
             }

@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Quatevia.LotasBase.Ihm;
+using Xunit;
+
+namespace Quatevia.Lotas.Tests
+{
+    public class TreeViewMenuTests
+    {
+        public class PanneauAccueil : Panel
+        {
+        }
+
+        public class PanneauSaisie : Panel
+        {
+        }
+
+        [Fact]
+        public void TreeViewMenu_ConstruitLesNoeudsEtAfficheLeControleDuNoeudClique()
+        {
+            // les contrôles du menu sont créés dans l'assemblage d'entrée : un domaine qui exécute cet assemblage
+            AppDomain domaine = AppDomain.CreateDomain("menu", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domaine.ExecuteAssembly(typeof(Programme).Assembly.Location);
+                domaine.DoCallBack(OuvrirLeMenuEtCliquer);
+                Assert.Equal("Accueil|Saisie;1|1;PanneauSaisie", domaine.GetData("resultat"));
+            }
+            finally
+            {
+                AppDomain.Unload(domaine);
+            }
+        }
+
+        private static void OuvrirLeMenuEtCliquer()
+        {
+            TreeViewMenu menu = TreeViewMenu.GetInstance();
+            menu.FileName = "<menu><noeud nom=\"Accueil\" control=\"" + typeof(PanneauAccueil).FullName + "\" />"
+                          + "<noeud nom=\"Saisie\" control=\"" + typeof(PanneauSaisie).FullName + "\" /></menu>";
+            var parent = new Panel { Dock = DockStyle.Right };
+            menu.CtrlParent = parent;
+            var fenetre = new Form();
+            fenetre.Controls.Add(menu);
+            fenetre.Controls.Add(parent);
+            fenetre.Show();
+            Application.DoEvents();
+
+            TreeNode[] noeuds = menu.trvMenu.Nodes.Cast<TreeNode>().ToArray();
+            Outils.Appeler(menu, "mnuAmeliR442_Click", menu.trvMenu, new TreeNodeMouseClickEventArgs(noeuds[1], MouseButtons.Left, 1, 0, 0));
+            AppDomain.CurrentDomain.SetData("resultat", string.Join("|", noeuds.Select(n => n.Text)) + ";" + string.Join("|", noeuds.Select(n => n.ImageIndex))
+                + ";" + string.Join("|", parent.Controls.Cast<Control>().Select(c => c.GetType().Name)));
+            fenetre.Close();
+        }
+    }
+}
