@@ -77,17 +77,17 @@ namespace Quatevia.Outils.ParamRep
 
         private void InitializeComponent()
         {
-            txtRepertoireTravail = new TextBox { Location = new Point(150, 12), Size = new Size(300, 20), Name = "txtRepertoireTravail" };
-            txtRepertoireSauvegarde = new TextBox { Location = new Point(150, 42), Size = new Size(300, 20), Name = "txtRepertoireSauvegarde" };
-            btnOk = new Button { Text = "OK", Location = new Point(300, 80), Size = new Size(75, 23), Name = "btnOk" };
-            btnAnnuler = new Button { Text = "Annuler", Location = new Point(381, 80), Size = new Size(75, 23), Name = "btnAnnuler", DialogResult = DialogResult.Cancel };
+            txtRepertoireTravail = new TextBox { Location = new Point(175, 12), Size = new Size(280, 20), Name = "txtRepertoireTravail" };
+            txtRepertoireSauvegarde = new TextBox { Location = new Point(175, 42), Size = new Size(280, 20), Name = "txtRepertoireSauvegarde" };
+            btnOk = new Button { Text = "OK", Location = new Point(305, 80), Size = new Size(75, 23), Name = "btnOk" };
+            btnAnnuler = new Button { Text = "Annuler", Location = new Point(386, 80), Size = new Size(75, 23), Name = "btnAnnuler", DialogResult = DialogResult.Cancel };
             btnOk.Click += new EventHandler(btnOk_Click);
             Controls.Add(new Label { Text = "Répertoire de travail", Location = new Point(12, 15), AutoSize = true });
             Controls.Add(new Label { Text = "Répertoire de sauvegarde", Location = new Point(12, 45), AutoSize = true });
             Controls.Add(txtRepertoireTravail);
             Controls.Add(txtRepertoireSauvegarde);
-            Controls.Add(new Button { Text = "...", Location = new Point(456, 11), Size = new Size(29, 22), Tag = txtRepertoireTravail });
-            Controls.Add(new Button { Text = "...", Location = new Point(456, 41), Size = new Size(29, 22), Tag = txtRepertoireSauvegarde });
+            Controls.Add(new Button { Text = "...", Location = new Point(461, 11), Size = new Size(29, 22), Tag = txtRepertoireTravail });
+            Controls.Add(new Button { Text = "...", Location = new Point(461, 41), Size = new Size(29, 22), Tag = txtRepertoireSauvegarde });
             foreach (Control controle in Controls)
             {
                 if (controle.Text == "...")
@@ -99,7 +99,7 @@ namespace Quatevia.Outils.ParamRep
             Controls.Add(btnAnnuler);
             AcceptButton = btnOk;
             CancelButton = btnAnnuler;
-            ClientSize = new Size(497, 115);
+            ClientSize = new Size(502, 115);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             Text = "Paramètres des répertoires";

@@ -18,12 +18,15 @@ namespace Quatevia.Lotas
 
 	using Quatevia.ControlFiness;
 	using Quatevia.ePMSI;
+	using Quatevia.ePMSI.UI;
 	using Quatevia.Lotas.Messages;
 	using Quatevia.Lotas.Service;
 	using Quatevia.LotasBase.Common;
 	using Quatevia.LotasBase.Domaine;
+	using Quatevia.Outils.ParamRep;
 	using Quatevia.Outils.ParamRep.Properties;
 	using Quatevia.Outils.ZipLib;
+	using ePmsiInfo = Quatevia.ePMSI.ePmsiInfo;
 
 	using static Quatevia.LotasBase.Tools;
 
@@ -719,7 +722,7 @@ namespace Quatevia.Lotas
 						+ ConfigurationManager.AppSettings["RepArchive"];
 			}
 
-			ListArchive(ConfigurationManager.AppSettings["Lotas_CA"], FinessGeo + "?????.zip");
+			ListArchive(ConfigurationManager.AppSettings["Lotas_CA"], FinessGeo + "*.zip");
 
 			ParamLoad();
 
@@ -994,12 +997,12 @@ namespace Quatevia.Lotas
 			{
 				if(System.IO.File.Exists(
 						System.Windows.Forms.Application.StartupPath
-						+ @"\Documentation utilisateur.pdf"
+						+ "/Documentation utilisateur.pdf"
 				))
 				{
 					System.Diagnostics.Process.Start(
 							System.Windows.Forms.Application.StartupPath
-							+ @"\Documentation utilisateur.pdf"
+							+ "/Documentation utilisateur.pdf"
 					);
 				}
 			}
@@ -1059,14 +1062,14 @@ namespace Quatevia.Lotas
 											Environment.SpecialFolder
 													  .ApplicationData
 									)
-									+ @"\ePOP\Archives\";
+									+ "/ePOP/Archives/";
 						else
 
 							txtRepCsv.Text = Environment.GetFolderPath(
 											Environment.SpecialFolder
 													  .ApplicationData
 									)
-									+ @"\ePOP\Archives\";
+									+ "/ePOP/Archives/";
 					}
 
 					traitementRss.RepertoireSauvegardeArchive = txtRepCsv.Text;
@@ -1182,7 +1185,7 @@ namespace Quatevia.Lotas
 					{
 						DownloadFile(
 								string.Format(
-										"https://downloads.example/lotasmodule?annee={0}&periode={1}&statut={2}&finess={3}",
+										ConfigurationManager.AppSettings["UrlLotasModule"] + "?annee={0}&periode={1}&statut={2}&finess={3}",
 										"2021",
 										"12",
 										traitementRss.StatutEtablissement,
@@ -1197,7 +1200,7 @@ namespace Quatevia.Lotas
 						{
 							DownloadFile(
 									string.Format(
-											"https://downloads.example/lotasmodule?annee={0}&periode={1}&statut={2}&finess={3}",
+											ConfigurationManager.AppSettings["UrlLotasModule"] + "?annee={0}&periode={1}&statut={2}&finess={3}",
 											"2021",
 											"12",
 											traitementRss.StatutEtablissement,
@@ -1217,7 +1220,7 @@ namespace Quatevia.Lotas
 							sZipName + ConfigurationManager.AppSettings["fichierrsatxt"];
 					_MyXmlService.FilePathJson =
 							sZipName + ConfigurationManager.AppSettings["fichierjson"];
-					_MyXmlService.TypeTheme = Theme.MCOA;
+					_MyXmlService.TypeTheme = Theme.CA;
 					_MyXmlService.FinessGeo = FinessGeo;
 
 					string InputPy = "";
@@ -1260,10 +1263,10 @@ namespace Quatevia.Lotas
 						);
 						LogManager.trace("ListeArchive()");
 						ListArchive(
-								ConfigurationManager.AppSettings["Lotas_CA"], FinessGeo + "?????.zip"
+								ConfigurationManager.AppSettings["Lotas_CA"], FinessGeo + "*.zip"
 						);
 
-						if(_MyXmlService.TotalTas > 0)
+						if(_MyXmlService.TotalTas == 0)
 							MessageBox.Show(
 									"No TAS was detected in your calculation. ",
 									"Processing information",
@@ -1506,7 +1509,7 @@ namespace Quatevia.Lotas
 
 			try
 			{
-				gridVersionDevenir.DataSource = string.Empty;
+				gridVersionDevenir.DataSource = null;
 
 				foreach(string FilePath in Directory.GetFiles(
 						Settings.Default.RepertoireSauvegarde,
@@ -1699,7 +1702,7 @@ namespace Quatevia.Lotas
 					TransmissionArchive(
 							ConfigurationManager.AppSettings["Lotas_CA"],
 							cbxVersion.SelectedItem.ToString(),
-							Theme.MCOA
+							Theme.CA
 					);
 
 				LogManager.trace("-- END Data access processing -------------------------------");
@@ -1747,10 +1750,10 @@ namespace Quatevia.Lotas
 		{
 			FinessGeo = cbxFinessGEO.SelectedItem.ToString()
 					.Substring(0, 9);
-			ListArchive(ConfigurationManager.AppSettings["Lotas_CA"], FinessGeo + "?????.zip");
+			ListArchive(ConfigurationManager.AppSettings["Lotas_CA"], FinessGeo + "*.zip");
 			ready_gridVersionDevenir(
 					ConfigurationManager.AppSettings["Lotas_CA"],
-					FinessGeo + "?????.zip"
+					FinessGeo + "*.zip"
 			);
 		}
 
@@ -1759,7 +1762,7 @@ namespace Quatevia.Lotas
 		{
 			ready_gridVersionDevenir(
 					ConfigurationManager.AppSettings["Lotas_CA"],
-					FinessGeo + "?????.zip"
+					FinessGeo + "*.zip"
 			);
 		}
 		#endregion
