@@ -66,12 +66,10 @@ namespace Quatevia.ePMSI
     {
         public Basket(string nom)
         {
-            Nom = nom;
             Fichiers = new List<string>();
         }
 
         #region Attributs
-        public string Nom { get; private set; }
         public List<string> Fichiers { get; private set; }
         public ClientTransmitter Transmitter { get; private set; }
         #endregion

@@ -173,7 +173,9 @@ namespace Quatevia.Lotas.Tests
             fenetre.Show();
             Application.DoEvents();
 
-            Assert.Equal(2, new DataSet().ReadXmlAndCount(travail + "/Rapports/alertes.xml"));
+            var relu = new DataSet();
+            relu.ReadXml(travail + "/Rapports/alertes.xml");
+            Assert.Equal(2, relu.Tables["Alerte"].Rows.Count);
             string html = File.ReadAllText(travail + "/Rapports/alertes.html");
             Assert.Contains("<th>Libelle</th>", html);
             Assert.Contains("<td>Second</td>", html);
@@ -185,15 +187,6 @@ namespace Quatevia.Lotas.Tests
 
             Assert.Equal(new[] { "A1;Premier", "A2;Second" }, File.ReadAllLines(texte));
             Assert.Equal(new[] { "Enregistrement" }, messages);
-        }
-    }
-
-    internal static class ExtensionsDataSet
-    {
-        public static int ReadXmlAndCount(this DataSet donnees, string fichier)
-        {
-            donnees.ReadXml(fichier);
-            return donnees.Tables[0].Rows.Count;
         }
     }
 }
