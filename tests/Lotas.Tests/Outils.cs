@@ -15,12 +15,14 @@ using Xunit;
 namespace Quatevia.Lotas.Tests
 {
     /// <summary>
-    /// Point d'entrée : un domaine d'application qui exécute cet assemblage en fait l'assemblage d'entrée
+    /// Point d'entrée : un processus qui exécute cet assemblage en fait l'assemblage d'entrée
     /// </summary>
     public static class Programme
     {
-        public static void Main()
+        public static void Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "menu")
+                Console.WriteLine(TreeViewMenuTests.OuvrirLeMenuEtCliquer());
         }
     }
 

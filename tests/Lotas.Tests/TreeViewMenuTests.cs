@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Quatevia.LotasBase.Ihm;
@@ -19,21 +20,18 @@ namespace Quatevia.Lotas.Tests
         [Fact]
         public void TreeViewMenu_ConstruitLesNoeudsEtAfficheLeControleDuNoeudClique()
         {
-            // les contrôles du menu sont créés dans l'assemblage d'entrée : un domaine qui exécute cet assemblage
-            AppDomain domaine = AppDomain.CreateDomain("menu", null, AppDomain.CurrentDomain.SetupInformation);
-            try
+            // les contrôles du menu sont créés dans l'assemblage d'entrée : un processus qui exécute cet assemblage
+            // (un second domaine d'application partage sous Mono les images des assemblages et fausse les tests suivants)
+            var demarrage = new ProcessStartInfo("mono", "\"" + new Uri(typeof(Programme).Assembly.CodeBase).LocalPath + "\" menu") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process processus = Process.Start(demarrage))
             {
-                domaine.ExecuteAssembly(typeof(Programme).Assembly.Location);
-                domaine.DoCallBack(OuvrirLeMenuEtCliquer);
-                Assert.Equal("Accueil|Saisie;1|1;PanneauSaisie", domaine.GetData("resultat"));
-            }
-            finally
-            {
-                AppDomain.Unload(domaine);
+                string resultat = processus.StandardOutput.ReadToEnd();
+                processus.WaitForExit();
+                Assert.Equal("Accueil|Saisie;1|1;PanneauSaisie", resultat.Trim());
             }
         }
 
-        private static void OuvrirLeMenuEtCliquer()
+        public static string OuvrirLeMenuEtCliquer()
         {
             TreeViewMenu menu = TreeViewMenu.GetInstance();
             menu.FileName = "<menu><noeud nom=\"Accueil\" control=\"" + typeof(PanneauAccueil).FullName + "\" />"
@@ -48,9 +46,8 @@ namespace Quatevia.Lotas.Tests
 
             TreeNode[] noeuds = menu.trvMenu.Nodes.Cast<TreeNode>().ToArray();
             Outils.Appeler(menu, "mnuAmeliR442_Click", menu.trvMenu, new TreeNodeMouseClickEventArgs(noeuds[1], MouseButtons.Left, 1, 0, 0));
-            AppDomain.CurrentDomain.SetData("resultat", string.Join("|", noeuds.Select(n => n.Text)) + ";" + string.Join("|", noeuds.Select(n => n.ImageIndex))
-                + ";" + string.Join("|", parent.Controls.Cast<Control>().Select(c => c.GetType().Name)));
-            fenetre.Close();
+            return string.Join("|", noeuds.Select(n => n.Text)) + ";" + string.Join("|", noeuds.Select(n => n.ImageIndex))
+                + ";" + string.Join("|", parent.Controls.Cast<Control>().Select(c => c.GetType().Name));
         }
     }
 }
