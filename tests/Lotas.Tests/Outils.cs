@@ -22,7 +22,9 @@ namespace Quatevia.Lotas.Tests
         public static void Main(string[] args)
         {
             if (args.Length == 1 && args[0] == "menu")
+            {
                 Console.WriteLine(TreeViewMenuTests.OuvrirLeMenuEtCliquer());
+            }
         }
     }
 
