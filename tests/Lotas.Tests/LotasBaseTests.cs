@@ -162,8 +162,11 @@ namespace Quatevia.Lotas.Tests
             DataTable table = donnees.Tables.Add("Alerte");
             table.Columns.Add("Code");
             table.Columns.Add("Libelle");
-            table.Rows.Add("A1", "Premier");
+            table.Rows.Add("A1", null);
             table.Rows.Add("A2", "Second");
+            DataTable autre = donnees.Tables.Add("Autre");
+            autre.Columns.Add("Lien");
+            autre.Rows.Add("X9");
             string travail = Outils.NouveauDossier();
             var fenetre = new frmReportView
             {
@@ -177,15 +180,17 @@ namespace Quatevia.Lotas.Tests
             relu.ReadXml(travail + "/Rapports/alertes.xml");
             Assert.Equal(2, relu.Tables["Alerte"].Rows.Count);
             string html = File.ReadAllText(travail + "/Rapports/alertes.html");
-            Assert.Contains("<th>Libelle</th>", html);
+            Assert.Contains("<tr><th>Code</th><th>Libelle</th></tr>", html);
+            Assert.Contains("<tr><td>A1</td><td></td></tr>", html);
             Assert.Contains("<td>Second</td>", html);
+            Assert.DoesNotContain("X9", html);
 
             ReportView vue = fenetre.Controls.OfType<ReportView>().Single();
             string texte = Path.Combine(travail, "lignes.txt");
             var messages = Outils.Dialogues(() => Outils.Appeler(vue, "mnuEnregistrer_Click", vue, EventArgs.Empty), (FileDialog)Outils.Champ(vue, "saveFileRapport"), texte);
             fenetre.Close();
 
-            Assert.Equal(new[] { "A1;Premier", "A2;Second" }, File.ReadAllLines(texte));
+            Assert.Equal(new[] { "A1;", "A2;Second" }, File.ReadAllLines(texte));
             Assert.Equal(new[] { "Enregistrement" }, messages);
         }
     }
