@@ -27,15 +27,16 @@ namespace Quatevia.Lotas.Tests
             {
                 string resultat = processus.StandardOutput.ReadToEnd();
                 processus.WaitForExit();
-                Assert.Equal("Accueil|Saisie;1|1;PanneauSaisie", resultat.Trim());
+                Assert.Equal("Accueil;Saisie;1;PanneauAccueil", resultat.Trim());
             }
         }
 
         public static string OuvrirLeMenuEtCliquer()
         {
             TreeViewMenu menu = TreeViewMenu.GetInstance();
-            menu.FileName = "<menu><noeud nom=\"Accueil\" control=\"" + typeof(PanneauAccueil).FullName + "\" />"
-                          + "<noeud nom=\"Saisie\" control=\"" + typeof(PanneauSaisie).FullName + "\" /></menu>";
+            // un noeud et son noeud enfant
+            menu.FileName = "<menu><noeud nom=\"Accueil\" control=\"" + typeof(PanneauAccueil).FullName + "\">"
+                          + "<noeud nom=\"Saisie\" control=\"" + typeof(PanneauSaisie).FullName + "\" /></noeud></menu>";
             var parent = new Panel { Dock = DockStyle.Right };
             menu.CtrlParent = parent;
             var fenetre = new Form();
@@ -45,8 +46,9 @@ namespace Quatevia.Lotas.Tests
             Application.DoEvents();
 
             TreeNode[] noeuds = menu.trvMenu.Nodes.Cast<TreeNode>().ToArray();
-            Outils.Appeler(menu, "mnuAmeliR442_Click", menu.trvMenu, new TreeNodeMouseClickEventArgs(noeuds[1], MouseButtons.Left, 1, 0, 0));
-            return string.Join("|", noeuds.Select(n => n.Text)) + ";" + string.Join("|", noeuds.Select(n => n.ImageIndex))
+            Outils.Appeler(menu, "mnuAmeliR442_Click", menu.trvMenu, new TreeNodeMouseClickEventArgs(noeuds[0], MouseButtons.Left, 1, 0, 0));
+            return string.Join("|", noeuds.Select(n => n.Text)) + ";" + string.Join("|", noeuds[0].Nodes.Cast<TreeNode>().Select(n => n.Text))
+                + ";" + string.Join("|", noeuds.Select(n => n.ImageIndex))
                 + ";" + string.Join("|", parent.Controls.Cast<Control>().Select(c => c.GetType().Name));
         }
     }

@@ -48,16 +48,17 @@ namespace Quatevia.LotasBase.Ihm
         /// </summary>
         void GererTreeView(XmlNodeList nodelist, TreeNode NodeParent)
         {
-            controlesSpecifiques.Clear();
+            if (NodeParent == null)
+                controlesSpecifiques.Clear();
 
             foreach (XmlNode objXmlnode in nodelist)
             {
 
-                NodeParent = new TreeNode();
+                TreeNode objNode = new TreeNode();
 
-                NodeParent.Text = objXmlnode.Attributes[ResourceStrings.StringLookup.GetString(4738)].Value;
+                objNode.Text = objXmlnode.Attributes[ResourceStrings.StringLookup.GetString(4738)].Value;
 
-                NodeParent.Tag = objXmlnode.Attributes[ResourceStrings.StringLookup.GetString(4748)].Value;
+                objNode.Tag = objXmlnode.Attributes[ResourceStrings.StringLookup.GetString(4748)].Value;
 
                 Control objCtrl = (Control)Assembly.GetEntryAssembly().CreateInstance(objXmlnode.Attributes[ResourceStrings.StringLookup.GetString(4748)].Value);
 
@@ -66,10 +67,13 @@ namespace Quatevia.LotasBase.Ihm
 
                 if (objXmlnode.HasChildNodes)
                 {
-                    GererTreeView(objXmlnode.ChildNodes, NodeParent);
+                    GererTreeView(objXmlnode.ChildNodes, objNode);
                 }
 
-                trvMenu.Nodes.Add(NodeParent);
+                if (NodeParent == null)
+                    trvMenu.Nodes.Add(objNode);
+                else
+                    NodeParent.Nodes.Add(objNode);
             }
 
 
