@@ -124,7 +124,10 @@ namespace Quatevia.Lotas.Tests
             Assert.Equal("12000", ATBIR.ParseLigneAtbir_Finess("750000001", "1|750000001|OUI|12000|2|05C14J").AGE);
             Assert.Null(ATBIR.ParseLigneAtbir_Finess("750000002", "1|750000001|OUI|12000|2|05C14J"));
 
-            Assert.Equal("NON", StaDATA.ParseLigneStaDATAByFiness("750000001", "data;750000001;NON").SignSTA);
+            StaDATA staData = StaDATA.ParseLigneStaDATAByFiness("750000001", "data;750000001;NON");
+            Assert.Equal("NON", staData.SignSTA);
+            Assert.Equal("750000001", staData.FinessGeo);
+            Assert.Null(StaDATA.ParseLigneStaDATAByFiness("750000002", "data;750000001;NON"));
             Assert.Null(StaDATA.ParseLigneStaDATAByFiness("750000001", "dans;750000001;NON"));
             Assert.Null(StaDATA.ParseLigneStaDATAByFiness("750000001", null));
         }

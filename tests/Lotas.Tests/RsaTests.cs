@@ -13,7 +13,7 @@ namespace Quatevia.Lotas.Tests
         // RSA nouveau format : 1 RUM (zone RUM en 247), 2 DAS, 2 actes
         private static readonly string LigneRsa = Lignes.Construire(400,
             (12, "0000000007"), (41, "05C14J"), (50, "01"), (52, "045"), (58, "1"), (59, "8"), (60, "7"), (61, "12"), (63, "2021"),
-            (67, "9"), (68, "0"), (69, "a"), (70, "0000"), (209, "01"), (211, "K409  "), (217, "R100  "), (223, "0002"), (227, "00002"),
+            (67, "9"), (68, "0"), (69, "a"), (70, "0000"), (172, "003"), (175, "002"), (178, "1"), (209, "01"), (211, "K409  "), (217, "R100  "), (223, "0002"), (227, "00002"),
             (252, "750000001"), (262, "K409  "), (288, "U156"), (298, "U001"), (308, "O800  "), (314, "E119  "),
             (323, "GLQE003    "), (347, "HFFA0010001"));
 
@@ -32,6 +32,9 @@ namespace Quatevia.Lotas.Tests
             Assert.Equal(2021, rsa.AnneeSortie);
             Assert.Equal("A", rsa.TypeSejour);
             Assert.Equal(1, rsa.NbSeances);
+            Assert.Equal(3, rsa.SupplementNn3Count);
+            Assert.Equal(2, rsa.SupplementRepCount);
+            Assert.Equal(1, rsa.LitSoinsPalliatifs);
             Assert.True(rsa.IsDeceasedAtDischarge);
             Assert.Equal("K409  ", rsa.PrincipalDiagnosis);
             Assert.Equal("R100  ", rsa.ObstetricDiagnosis);
@@ -67,7 +70,7 @@ namespace Quatevia.Lotas.Tests
         public void ParseLigneRSADPA_NeRetientQueLeRumAyantFourniLeDP()
         {
             // 2 RUM : le DP vient du second, seul à porter le FINESS demandé
-            string ligne = Lignes.Construire(400, (12, "0000000008"), (41, "06C04J"), (50, "02"), (209, "02"), (211, "C509  "),
+            string ligne = Lignes.Construire(400, (12, "0000000008"), (41, "06C04J"), (50, "02"), (175, "002"), (178, "1"), (209, "02"), (211, "C509  "),
                 (223, "0000"), (227, "00000"), (252, "750000009"), (262, "K409  "), (313, "750000001"), (323, "C509  "), (349, "U151"));
 
             DischargeRecord rsa = DischargeRecord.ParseLigneRSADPA("750000001", ligne);
@@ -76,6 +79,8 @@ namespace Quatevia.Lotas.Tests
             Assert.Equal("C509  ;", rsa.RumPrincipalDiagnoses);
             Assert.True(rsa.SejourMultirum);
             Assert.True(rsa.ReaPrem2j);
+            Assert.Equal(2, rsa.SupplementRepCount);
+            Assert.Equal(1, rsa.LitSoinsPalliatifs);
             Assert.Null(DischargeRecord.ParseLigneRSA("750000001", ligne));
             Assert.Null(DischargeRecord.ParseLigneRSADPA("750000009", ligne));
         }
@@ -84,15 +89,19 @@ namespace Quatevia.Lotas.Tests
         public void ParseLigneRSA_ATBIR_PCC_Et_Hashtable_FiltrentSurLIndexRsa()
         {
             // ces deux lectures prennent le FINESS du RUM ayant fourni le DP en 247 + 6
-            string ligne = Lignes.Construire(400, (12, "0000000009"), (41, "05C14J"), (50, "01"), (209, "01"), (223, "0000"),
+            string ligne = Lignes.Construire(400, (12, "0000000009"), (41, "05C14J"), (50, "01"), (175, "002"), (178, "1"), (209, "01"), (223, "0000"),
                 (227, "00000"), (253, "750000001"), (288, "U152"));
 
             DischargeRecord rsa = DischargeRecord.ParseLigneRSA_ATBIR_PCC("750000001", new List<int> { 3, 9 }, ligne);
             Assert.Equal(9, rsa.IndexRSA);
             Assert.True(rsa.SiPrem2j);
+            Assert.Equal(2, rsa.SupplementRepCount);
+            Assert.Equal(1, rsa.LitSoinsPalliatifs);
             Assert.Null(DischargeRecord.ParseLigneRSA_ATBIR_PCC("750000001", new List<int> { 3 }, ligne));
 
-            Assert.Equal("750000001", DischargeRecord.ParseLigneRSA_Hashtable("750000001", new Hashtable { { 9, null } }, ligne).FinessGeo);
+            DischargeRecord rsaHashtable = DischargeRecord.ParseLigneRSA_Hashtable("750000001", new Hashtable { { 9, null } }, ligne);
+            Assert.Equal("750000001", rsaHashtable.FinessGeo);
+            Assert.Equal(1, rsaHashtable.LitSoinsPalliatifs);
             Assert.Null(DischargeRecord.ParseLigneRSA_Hashtable("750000001", new Hashtable { { 3, null } }, ligne));
             Assert.Null(DischargeRecord.ParseLigneRSA_Hashtable("750000002", new Hashtable { { 9, null } }, ligne));
         }

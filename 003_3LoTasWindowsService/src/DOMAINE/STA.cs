@@ -137,8 +137,9 @@ namespace Quatevia.Lotas.Domaine
                 }
                 var classeatbir = new StaDATA()
                 {
+                    FinessGeo = tabligne[1],
                     SignSTA = tabligne[2],
-                }; return classeatbir;
+                }; return classeatbir.FinessGeo == FinessGeo ? classeatbir : null;
             }
             catch
             {

@@ -407,8 +407,8 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.SupplementNn1Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(166, 3), 0);
                 monRSA.SupplementNn2Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(169, 3), 0);
                 monRSA.SupplementNn3Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(172, 3), 0);
-                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 3), 0);
-                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2); // 173 à 174 en RAPIDE
+                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(175, 3), 0);
+                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
                 monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
@@ -632,8 +632,8 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.SupplementNn1Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(166, 3), 0);
                 monRSA.SupplementNn2Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(169, 3), 0);
                 monRSA.SupplementNn3Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(172, 3), 0);
-                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 3), 0);
-                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2); // 173 à 174 en RAPIDE
+                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(175, 3), 0);
+                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
                 monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
@@ -871,8 +871,8 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.SupplementNn1Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(166, 3), 0);
                 monRSA.SupplementNn2Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(169, 3), 0);
                 monRSA.SupplementNn3Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(172, 3), 0);
-                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 3), 0);
-                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2); // 173 à 174 en RAPIDE
+                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(175, 3), 0);
+                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
                 monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
@@ -1103,8 +1103,8 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.SupplementNn1Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(166, 3), 0);
                 monRSA.SupplementNn2Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(169, 3), 0);
                 monRSA.SupplementNn3Count = UtilsLoTas.ConvertInteger(ligneRSA.Substring(172, 3), 0);
-                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 3), 0);
-                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2); // 173 à 174 en RAPIDE
+                monRSA.SupplementRepCount = UtilsLoTas.ConvertInteger(ligneRSA.Substring(175, 3), 0);
+                monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
                 monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
