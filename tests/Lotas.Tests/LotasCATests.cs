@@ -1,11 +1,15 @@
+using System;
+using System.ComponentModel;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Quatevia.Lotas.Service;
 using Quatevia.LotasBase;
 using Quatevia.LotasBase.Domaine;
 using Xunit;
+using ReglagesRep = Quatevia.Outils.ParamRep.Properties.Settings;
 
 namespace Quatevia.Lotas.Tests
 {
@@ -87,6 +91,31 @@ namespace Quatevia.Lotas.Tests
             messages = Outils.Dialogues(() => resultat = Traitement(genrsa).TraitementFichierRsaToLotas("750000001", 2021, 12, ""));
             Assert.False(resultat);
             Assert.Equal(new[] { "The GENRSA archive 750000001.2021.12.10122021120000.zip holds no stay of the FINESS 750000001" }, messages);
+        }
+
+        [Fact]
+        public void FenetreTraitement_VersionInjoignableOuFinessSansMco_LeDitALUtilisateur()
+        {
+            string genrsa = Outils.NouveauDossier();
+            ReglagesRep.Default.RepertoireTravail = Outils.NouveauDossier();
+            ReglagesRep.Default.RepertoireSauvegarde = Outils.NouveauDossier();
+            var fenetre = new frmLotasCA();
+            ((TextBox)Outils.Champ(fenetre, "txtNoFiness")).Text = "930000001";
+            Outils.Appeler(fenetre, "txtNoFiness_Validated", null, new CancelEventArgs());
+            ((ComboBox)Outils.Champ(fenetre, "cbxFinessGEO")).SelectedIndex = 0;
+            ((CheckBox)Outils.Champ(fenetre, "ckbReindexerCsv")).Checked = false;
+            ((TextBox)Outils.Champ(fenetre, "txtRepCsv")).Text = genrsa;
+
+            // le contrôle de version échoue (serveur arrêté ; le domaine des tests n'a pas non plus d'assemblage d'entrée) :
+            // l'utilisateur en est averti et le traitement s'arrête
+            Outils.DemarrerServeur(Outils.NouveauDossier()).Arreter();
+            var messages = Outils.Dialogues(() => Outils.Appeler(fenetre, "btnTraitement_Click", null, EventArgs.Empty));
+            Assert.StartsWith("Error while checking the application version : ", Assert.Single(messages));
+
+            // FINESS juridique sans établissement MCO : le traitement prend le FINESS géographique
+            typeof(frmLotasCA).GetField("_AfficheMsgVersion", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fenetre, false);
+            messages = Outils.Dialogues(() => Outils.Appeler(fenetre, "btnTraitement_Click", null, EventArgs.Empty));
+            Assert.Equal(new[] { "No GENRSA archive 930000019.2021.12.*.zip was found in the folder " + genrsa }, messages);
         }
 
         [Fact]

@@ -972,8 +972,14 @@ namespace Quatevia.Lotas
 
 				return true;
 			}
-			catch
+			catch(Exception Exception)
 			{
+				MessageBox.Show(
+						$"Error while checking the application version : {Exception.Message}",
+						"Version control",
+						MessageBoxButtons.OK,
+						MessageBoxIcon.Exclamation
+				);
 				return false;
 			}
 		}
@@ -1129,6 +1135,7 @@ namespace Quatevia.Lotas
 						)
 								.Where(f => f.Mco == "1")
 								.Select(f => f.NoFinessJur)
+								.DefaultIfEmpty("Not found")
 								.First();
 
 						if(mm == "non trouvé" || mm == "Not found")
