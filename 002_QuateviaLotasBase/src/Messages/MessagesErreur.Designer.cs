@@ -21,7 +21,7 @@ namespace Messages
 			{
 				if (object.ReferenceEquals(resourceMan, null))
 				{
-					resourceMan = new ResourceManager("B2s9AwVajl8wLrZaVD.JRiKFYIA7fyriYSsWw", typeof(MessagesErreur).Assembly);
+					resourceMan = new ResourceManager("Quatevia.LotasBase.Messages.MessagesErreur", typeof(MessagesErreur).Assembly);
 				}
 				return resourceMan;
 			}

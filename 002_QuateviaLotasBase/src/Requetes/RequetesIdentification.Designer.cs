@@ -31,7 +31,7 @@ namespace Requetes
 			{
 				if (object.ReferenceEquals(resourceMan, null))
 				{
-					resourceMan = new ResourceManager("adT0hSL9LUaeJo6hsQ.IqnsWn6ywnicGTDpCL", typeof(RequetesIdentification).Assembly);
+					resourceMan = new ResourceManager("Quatevia.LotasBase.Requetes.RequetesIdentification", typeof(RequetesIdentification).Assembly);
 				}
 				return resourceMan;
 			}
