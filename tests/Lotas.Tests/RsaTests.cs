@@ -37,7 +37,7 @@ namespace Quatevia.Lotas.Tests
             Assert.Equal(1, rsa.LitSoinsPalliatifs);
             Assert.True(rsa.IsDeceasedAtDischarge);
             Assert.Equal("K409  ", rsa.PrincipalDiagnosis);
-            Assert.Equal("R100  ", rsa.ObstetricDiagnosis);
+            Assert.Equal("R100  ", rsa.DrOBE);
             Assert.Equal("K409  ;", rsa.RumPrincipalDiagnoses);
             Assert.Equal("O800  ;E119  ;", rsa.ListDas);
             Assert.Equal("R100  ;", rsa.ListDasOBE);

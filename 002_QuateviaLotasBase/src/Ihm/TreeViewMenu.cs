@@ -96,7 +96,7 @@ namespace Quatevia.LotasBase.Ihm
 
             GererAffichage();
         }
-        private void mnuAmeliR442_Click(object sender, TreeNodeMouseClickEventArgs e)
+        private void trvMenu_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             try
             {
@@ -214,7 +214,7 @@ namespace Quatevia.LotasBase.Ihm
             this.trvMenu.ShowNodeToolTips = true;
             this.trvMenu.Size = new System.Drawing.Size(297, 337);
             this.trvMenu.TabIndex = 0;
-            this.trvMenu.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.mnuAmeliR442_Click);
+            this.trvMenu.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.trvMenu_NodeMouseClick);
             // 
             // imgMenu
             // 

@@ -192,12 +192,12 @@ namespace Quatevia.Lotas.Domaine
         /// <summary>
         /// Code du diagnostic relié (DR)
         /// </summary>
-        public string AssociatedDiagnosis { get; set; }
+        public string RelatedDiagnosis { get; set; }
 
         /// <summary>
         /// Diagnostic relié s'il commence par R, vide sinon
         /// </summary>
-        public string ObstetricDiagnosis { get; set; }
+        public string DrOBE { get; set; }
 
         /// <summary>
         /// Nombre de suppléments NN1
@@ -282,7 +282,7 @@ namespace Quatevia.Lotas.Domaine
         /// <summary>
         /// Diagnostics reliés des RUM
         /// </summary>
-        public string RumAssociatedDiagnoses { get; set; }
+        public string RumRelatedDiagnoses { get; set; }
 
         /// <summary>
         /// Utilisation de la TRS
@@ -411,11 +411,11 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
-                monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
-                monRSA.ObstetricDiagnosis = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
+                monRSA.RelatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
+                monRSA.DrOBE = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
                 int nbDas = UtilsLoTas.ConvertInteger(ligneRSA.Substring(223, 4), 0); // 223 à 227 en RAPIDE
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
-                monRSA.ListDasOBE = monRSA.ObstetricDiagnosis != string.Empty ? monRSA.ObstetricDiagnosis + ";" : "";
+                monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
                 int nbRANpatho = 0;
 
@@ -438,7 +438,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < monRSA.NbRum; i++)
                 {
                     monRSA.RumPrincipalDiagnoses = monRSA.RumPrincipalDiagnoses + ligneRSA.Substring(ixTypeUM + 15 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
-                    monRSA.RumAssociatedDiagnoses = monRSA.RumAssociatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
+                    monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     if (nbRANpatho < 2 && i < 2)
@@ -461,7 +461,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < nbDas; i++)
                 {
                     monRSA.ListDas = monRSA.ListDas + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
-                    if (ligneRSA.Substring(ixTypeUM + nbRum * 61 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
+                    if (ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
                     {
                         monRSA.ListDasOBE = monRSA.ListDasOBE + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
                     }
@@ -564,8 +564,8 @@ namespace Quatevia.Lotas.Domaine
                     for (int i = 0; i < nbRum; i++)
                     {
                         // 14 à 27 en RAPIDE
-                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * 61, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * 61, 6).StartsWith("Z350") ||
-                            ligneRSA.Substring(ixDiag + 6 + i * 61, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * 61, 6).StartsWith("Z350");
+                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("Z350") ||
+                            ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("Z350");
                         if (monRSA.SejourHPP) break;
                     }
                 }
@@ -636,11 +636,11 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
-                monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
-                monRSA.ObstetricDiagnosis = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
+                monRSA.RelatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
+                monRSA.DrOBE = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
                 int nbDas = UtilsLoTas.ConvertInteger(ligneRSA.Substring(223, 4), 0); // 223 à 227 en RAPIDE
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
-                monRSA.ListDasOBE = monRSA.ObstetricDiagnosis != string.Empty ? monRSA.ObstetricDiagnosis + ";" : "";
+                monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
                 int nbRANpatho = 0;
 
@@ -655,7 +655,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.SejourAnesth = false;
                 monRSA.SejourRcp = false;
 
-                int increUM = nbRum * 61 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + nbDas * 6 + ixTypeUM + 3;
+                int debutActes = nbRum * 61 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + nbDas * 6 + ixTypeUM + 3;
                 int debutDas = ixTypeUM + nbSupReaForfaitaire * 2 + nbIndiceSupREP * 7 + nbRum * 61;
 
                 int indiceUMporteDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0) - 1;
@@ -666,7 +666,7 @@ namespace Quatevia.Lotas.Domaine
                     if (i == indiceUMporteDP && ligneRSA.Substring(ixTypeUM + 5 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 9) == sFinessGeo)
                     {
                         monRSA.RumPrincipalDiagnoses = monRSA.RumPrincipalDiagnoses + ligneRSA.Substring(ixTypeUM + 15 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 6) + ";";
-                        monRSA.RumAssociatedDiagnoses = monRSA.RumAssociatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 6) + ";";
+                        monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 6) + ";";
                         monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 4) + ";";
                         monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 4) + ";";
                         if (nbRANpatho < 2 && i < 2)
@@ -708,12 +708,12 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.ListCCAM = string.Empty;
                 for (int i = 0; i < monRSA.NbActes; i++)
                 {
-                    monRSA.ListCCAM = monRSA.ListCCAM + ligneRSA.Substring(increUM + i * 24, 11) + ";";
-                    if (!monRSA.SejourAnesth && ligneRSA.Substring(increUM + i * 24, 11).EndsWith("001"))
+                    monRSA.ListCCAM = monRSA.ListCCAM + ligneRSA.Substring(debutActes + i * 24, 11) + ";";
+                    if (!monRSA.SejourAnesth && ligneRSA.Substring(debutActes + i * 24, 11).EndsWith("001"))
                     {
                         monRSA.SejourAnesth = true;
                     }
-                    if (!monRSA.SejourRcp && "TMPA011REA034REP001".Contains(ligneRSA.Substring(increUM + i * 24, 8).Trim()))
+                    if (!monRSA.SejourRcp && "TMPA011REA034REP001".Contains(ligneRSA.Substring(debutActes + i * 24, 8).Trim()))
                     {
                         monRSA.SejourRcp = true;
                     }
@@ -733,7 +733,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.TypeActe = new List<string>();
                 for (int i = 0; i < monRSA.NbActes; i++)
                 {
-                    monRSA.TypeActe.Add(ligneRSA.Substring(increUM + i * 24, 7).ToUpper());
+                    monRSA.TypeActe.Add(ligneRSA.Substring(debutActes + i * 24, 7).ToUpper());
                 }
 
                 if (monRSA.TypeActe.Contains(Tools.RecordCodeMa009))
@@ -875,11 +875,11 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
-                monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
-                monRSA.ObstetricDiagnosis = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
+                monRSA.RelatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
+                monRSA.DrOBE = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
                 int nbDas = UtilsLoTas.ConvertInteger(ligneRSA.Substring(223, 4), 0); // 223 à 227 en RAPIDE
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
-                monRSA.ListDasOBE = monRSA.ObstetricDiagnosis != string.Empty ? monRSA.ObstetricDiagnosis + ";" : "";
+                monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
                 int nbRANpatho = 0;
 
@@ -904,7 +904,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < monRSA.NbRum; i++)
                 {
                     monRSA.RumPrincipalDiagnoses = monRSA.RumPrincipalDiagnoses + ligneRSA.Substring(ixTypeUM + 15 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
-                    monRSA.RumAssociatedDiagnoses = monRSA.RumAssociatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
+                    monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     if (nbRANpatho < 2 && i < 2)
@@ -927,7 +927,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < nbDas; i++)
                 {
                     monRSA.ListDas = monRSA.ListDas + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
-                    if (ligneRSA.Substring(ixTypeUM + nbRum * 61 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
+                    if (ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
                     {
                         monRSA.ListDasOBE = monRSA.ListDasOBE + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
                     }
@@ -1030,8 +1030,8 @@ namespace Quatevia.Lotas.Domaine
                     for (int i = 0; i < nbRum; i++)
                     {
                         // 14 à 27 en RAPIDE
-                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * 61, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * 61, 6).StartsWith("Z350") ||
-                            ligneRSA.Substring(ixDiag + 6 + i * 61, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * 61, 6).StartsWith("Z350");
+                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("Z350") ||
+                            ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("Z350");
                         if (monRSA.SejourHPP) break;
                     }
                 }
@@ -1107,11 +1107,11 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(178, 1), 2); // 178 à 179 en RAPIDE
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(209, 2), 0); // Link entre 209 à 211
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(211, 6).ToUpper();
-                monRSA.AssociatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
-                monRSA.ObstetricDiagnosis = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
+                monRSA.RelatedDiagnosis = ligneRSA.Substring(217, 6).ToUpper();// 217 à 223 en RAPIDE
+                monRSA.DrOBE = ligneRSA.Substring(217, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(217, 6) : "";// 217 à 223 en RAPIDE
                 int nbDas = UtilsLoTas.ConvertInteger(ligneRSA.Substring(223, 4), 0); // 223 à 227 en RAPIDE
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
-                monRSA.ListDasOBE = monRSA.ObstetricDiagnosis != string.Empty ? monRSA.ObstetricDiagnosis + ";" : "";
+                monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
                 int nbRANpatho = 0;
 
@@ -1136,7 +1136,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < monRSA.NbRum; i++)
                 {
                     monRSA.RumPrincipalDiagnoses = monRSA.RumPrincipalDiagnoses + ligneRSA.Substring(ixTypeUM + 15 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
-                    monRSA.RumAssociatedDiagnoses = monRSA.RumAssociatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
+                    monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     if (nbRANpatho < 2 && i < 2)
@@ -1159,7 +1159,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < nbDas; i++)
                 {
                     monRSA.ListDas = monRSA.ListDas + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
-                    if (ligneRSA.Substring(ixTypeUM + nbRum * 61 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
+                    if (ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
                     {
                         monRSA.ListDasOBE = monRSA.ListDasOBE + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
                     }
@@ -1262,8 +1262,8 @@ namespace Quatevia.Lotas.Domaine
                     for (int i = 0; i < nbRum; i++)
                     {
                         // 14 à 27 en RAPIDE
-                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * 61, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * 61, 6).StartsWith("Z350") ||
-                            ligneRSA.Substring(ixDiag + 6 + i * 61, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * 61, 6).StartsWith("Z350");
+                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("Z350") ||
+                            ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("Z350");
                         if (monRSA.SejourHPP) break;
                     }
                 }
@@ -1331,11 +1331,11 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2);
                 monRSA.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(200, 2), 0);
                 monRSA.PrincipalDiagnosis = ligneRSA.Substring(202, 6).ToUpper();
-                monRSA.AssociatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
-                monRSA.ObstetricDiagnosis = ligneRSA.Substring(208, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(208, 6) : "";
+                monRSA.RelatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
+                monRSA.DrOBE = ligneRSA.Substring(208, 6).ToUpper().StartsWith("R") ? ligneRSA.Substring(208, 6) : "";
                 int nbDas = UtilsLoTas.ConvertInteger(ligneRSA.Substring(214, 4), 0);
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(218, 5), 0);
-                monRSA.ListDasOBE = monRSA.ObstetricDiagnosis != string.Empty ? monRSA.ObstetricDiagnosis + ";" : "";
+                monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
                 int nbRANpatho = 0;
 
@@ -1359,7 +1359,7 @@ namespace Quatevia.Lotas.Domaine
                 {
                     monRSA.FinessGeo = ligneRSA.Substring(ixTypeUM + 5 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 9);
                     monRSA.RumPrincipalDiagnoses += ligneRSA.Substring(ixTypeUM + 14 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6);
-                    monRSA.RumAssociatedDiagnoses += ligneRSA.Substring(ixTypeUM + 20 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6);
+                    monRSA.RumRelatedDiagnoses += ligneRSA.Substring(ixTypeUM + 20 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6);
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 40 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 50 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     if (nbRANpatho < 2 && i < 2)
@@ -1378,7 +1378,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int i = 0; i < nbDas; i++)
                 {
                     monRSA.ListDas = monRSA.ListDas + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
-                    if (ligneRSA.Substring(ixTypeUM + nbRum * 60 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
+                    if (ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6).ToUpper().StartsWith("R"))
                     {
                         monRSA.ListDasOBE = monRSA.ListDasOBE + ligneRSA.Substring(ixTypeUM + nbRum * increUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 6, 6) + ";";
                     }
@@ -1478,8 +1478,8 @@ namespace Quatevia.Lotas.Domaine
                     int ixDiag = ixTypeUM + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + 14;
                     for (int i = 0; i < nbRum; i++)
                     {
-                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * 60, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * 60, 6).StartsWith("Z350") ||
-                            ligneRSA.Substring(ixDiag + 6 + i * 60, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * 60, 6).StartsWith("Z350");
+                        monRSA.SejourHPP = ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + i * increUM, 6).StartsWith("Z350") ||
+                            ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("O04") || ligneRSA.Substring(ixDiag + 6 + i * increUM, 6).StartsWith("Z350");
                         if (monRSA.SejourHPP)
                         {
                             break;

@@ -511,7 +511,7 @@ namespace Quatevia.Lotas.Domaine
             }
         }
 
-        public string AssociatedDiagnosis
+        public string RelatedDiagnosis
         {
             get
             {
@@ -799,7 +799,7 @@ namespace Quatevia.Lotas.Domaine
         }
 
 
-        public string AssociatedDiagnosisRum
+        public string RelatedDiagnosisRum
         {
             get
             {
@@ -1003,7 +1003,7 @@ namespace Quatevia.Lotas.Domaine
                 result.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2);
                 result.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(200, 2), 0);
                 result.PrincipalDiagnosis = ligneRSA.Substring(202, 6).ToUpper();
-                result.AssociatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
+                result.RelatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
                 result.DrOBE = ligneRSA.Substring(208, 6).ToUpper().StartsWith("UHCD") ? ligneRSA.Substring(208, 6) : "";
                 int nAssDia = UtilsLoTas.ConvertInteger(ligneRSA.Substring(214, 4), 0);
                 result.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(218, 5), 0);
@@ -1028,7 +1028,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int r = 0; r < result.NbRum; r++)
                 {
                     result.PrincipalDiagnosisRum += ligneRSA.Substring(posDebutTas + 14 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
-                    result.AssociatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
+                    result.RelatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
                     result.TypeUm += ligneRSA.Substring(posDebutTas + 40 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                     result.TypeUm += ligneRSA.Substring(posDebutTas + 50 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                     if (j < 2 && r < 2)
@@ -1223,7 +1223,7 @@ namespace Quatevia.Lotas.Domaine
                 result.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2);
                 result.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(200, 2), 0);
                 result.PrincipalDiagnosis = ligneRSA.Substring(202, 6).ToUpper();
-                result.AssociatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
+                result.RelatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
                 result.DrOBE = ligneRSA.Substring(208, 6).ToUpper().StartsWith("UHCD") ? ligneRSA.Substring(208, 6) : "";
                 int nAssDia = UtilsLoTas.ConvertInteger(ligneRSA.Substring(214, 4), 0);
                 result.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(218, 5), 0);
@@ -1250,7 +1250,7 @@ namespace Quatevia.Lotas.Domaine
                     if(r==nSeqUM && ligneRSA.Substring(posDebutTas + 5 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 9) == sFinessGeo)
                     {
                         result.PrincipalDiagnosisRum += ligneRSA.Substring(posDebutTas + 14 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
-                        result.AssociatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
+                        result.RelatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
                         result.TypeUm += ligneRSA.Substring(posDebutTas + 40 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                         result.TypeUm += ligneRSA.Substring(posDebutTas + 50 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                         if (j < 2 && r < 2)
@@ -1456,7 +1456,7 @@ namespace Quatevia.Lotas.Domaine
                 result.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2);
                 result.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(200, 2), 0);
                 result.PrincipalDiagnosis = ligneRSA.Substring(202, 6).ToUpper();
-                result.AssociatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
+                result.RelatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
                 result.DrOBE = ligneRSA.Substring(208, 6).ToUpper().StartsWith("UHCD") ? ligneRSA.Substring(208, 6) : "";
                 int nAssDia = UtilsLoTas.ConvertInteger(ligneRSA.Substring(214, 4), 0);
                 result.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(218, 5), 0);
@@ -1481,7 +1481,7 @@ namespace Quatevia.Lotas.Domaine
                 for (int r = 0; r < result.NbRum; r++)
                 {
                     result.PrincipalDiagnosisRum += ligneRSA.Substring(posDebutTas + 14 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6) + "#";
-                    result.AssociatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6) + "#";
+                    result.RelatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6) + "#";
                     result.TypeUm += ligneRSA.Substring(posDebutTas + 40 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                     result.TypeUm += ligneRSA.Substring(posDebutTas + 50 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                     if (j < 2 && r < 2)
@@ -1677,7 +1677,7 @@ namespace Quatevia.Lotas.Domaine
                 result.LitSoinsPalliatifs = UtilsLoTas.ConvertInteger(ligneRSA.Substring(173, 1), 2);
                 result.NSequentielRUMAyantFourniLeDP = UtilsLoTas.ConvertInteger(ligneRSA.Substring(200, 2), 0);
                 result.PrincipalDiagnosis = ligneRSA.Substring(202, 6).ToUpper();
-                result.AssociatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
+                result.RelatedDiagnosis = ligneRSA.Substring(208, 6).ToUpper();
                 result.DrOBE = ligneRSA.Substring(208, 6).ToUpper().StartsWith("UHCD") ? ligneRSA.Substring(208, 6) : "";
                 int nAssDia = UtilsLoTas.ConvertInteger(ligneRSA.Substring(214, 4), 0);
                 result.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(218, 5), 0);
@@ -1703,7 +1703,7 @@ namespace Quatevia.Lotas.Domaine
                 {
                     result.FinessGeo = ligneRSA.Substring(posDebutTas + 5 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 9);
                     result.PrincipalDiagnosisRum += ligneRSA.Substring(posDebutTas + 14 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
-                    result.AssociatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
+                    result.RelatedDiagnosisRum += ligneRSA.Substring(posDebutTas + 20 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 6);
                     result.TypeUm += ligneRSA.Substring(posDebutTas + 40 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                     result.TypeUm += ligneRSA.Substring(posDebutTas + 50 + (nListDas * lenListDas) + (nAutodef * 2) + (r * lenUM), 4) + "#";
                     if (j < 2 && r < 2)
