@@ -46,7 +46,7 @@ namespace Quatevia.Lotas.Tests
             Application.DoEvents();
 
             TreeNode[] noeuds = menu.trvMenu.Nodes.Cast<TreeNode>().ToArray();
-            Outils.Appeler(menu, "mnuAmeliR442_Click", menu.trvMenu, new TreeNodeMouseClickEventArgs(noeuds[0], MouseButtons.Left, 1, 0, 0));
+            Outils.Appeler(menu, "trvMenu_NodeMouseClick", menu.trvMenu, new TreeNodeMouseClickEventArgs(noeuds[0], MouseButtons.Left, 1, 0, 0));
             return string.Join("|", noeuds.Select(n => n.Text)) + ";" + string.Join("|", noeuds[0].Nodes.Cast<TreeNode>().Select(n => n.Text))
                 + ";" + string.Join("|", noeuds.Select(n => n.ImageIndex))
                 + ";" + string.Join("|", parent.Controls.Cast<Control>().Select(c => c.GetType().Name));
