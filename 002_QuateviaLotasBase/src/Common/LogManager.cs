@@ -60,7 +60,6 @@ namespace Quatevia.LotasBase.Common
             }
             catch  
             {
-               Exception exc = new Exception();
             }
         }
 

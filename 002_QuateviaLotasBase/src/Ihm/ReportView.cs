@@ -124,7 +124,6 @@ namespace Quatevia.LotasBase.Ihm
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, ResourceStrings.StringLookup.GetString(3650), MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                Exception EX = new Exception(ex.Message);
             }
         }
         private void MenuImprimerOuvrir_Click(object sender, EventArgs e)
@@ -143,7 +142,6 @@ namespace Quatevia.LotasBase.Ihm
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, ResourceStrings.StringLookup.GetString(3650), MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                Exception EX = new Exception(ex.Message);
             }
         }
 
@@ -177,7 +175,6 @@ namespace Quatevia.LotasBase.Ihm
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, ResourceStrings.StringLookup.GetString(3650), MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                Exception EX = new Exception(ex.Message);
             }
         }
 

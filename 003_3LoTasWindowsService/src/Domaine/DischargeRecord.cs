@@ -380,8 +380,7 @@ namespace Quatevia.Lotas.Domaine
                 //on  parse et on charge les données ------------------------------------------------------
                 DischargeRecord monRSA = new DischargeRecord();
 
-                int indexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
-                monRSA.IndexRSA = indexRSA;
+                monRSA.IndexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
                 monRSA.GhmGenrsa = ligneRSA.Substring(41, 6).ToUpper();
                 int nbRum = UtilsLoTas.ConvertInteger(ligneRSA.Substring(50, 2), 0);
                 monRSA.NbRum = nbRum;
@@ -605,8 +604,7 @@ namespace Quatevia.Lotas.Domaine
                                    //on  parse et on charge les données ------------------------------------------------------
                 DischargeRecord monRSA = new DischargeRecord();
 
-                int indexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
-                monRSA.IndexRSA = indexRSA;
+                monRSA.IndexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
                 monRSA.GhmGenrsa = ligneRSA.Substring(41, 6).ToUpper();
                 int nbRum = UtilsLoTas.ConvertInteger(ligneRSA.Substring(50, 2), 0);
                 monRSA.NbRum = nbRum;
@@ -844,8 +842,7 @@ namespace Quatevia.Lotas.Domaine
                                    //on  parse et on charge les données ------------------------------------------------------
                 DischargeRecord monRSA = new DischargeRecord();
 
-                int indexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
-                monRSA.IndexRSA = indexRSA;
+                monRSA.IndexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
                 monRSA.GhmGenrsa = ligneRSA.Substring(41, 6).ToUpper();
                 int nbRum = UtilsLoTas.ConvertInteger(ligneRSA.Substring(50, 2), 0);
                 monRSA.NbRum = nbRum;
@@ -1076,8 +1073,7 @@ namespace Quatevia.Lotas.Domaine
                 //on  parse et on charge les données ------------------------------------------------------
                 DischargeRecord monRSA = new DischargeRecord();
 
-                int indexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
-                monRSA.IndexRSA = indexRSA;
+                monRSA.IndexRSA = UtilsLoTas.ConvertInteger(ligneRSA.Substring(12, 10), 0);
                 monRSA.GhmGenrsa = ligneRSA.Substring(41, 6).ToUpper();
                 int nbRum = UtilsLoTas.ConvertInteger(ligneRSA.Substring(50, 2), 0);
                 monRSA.NbRum = nbRum;
