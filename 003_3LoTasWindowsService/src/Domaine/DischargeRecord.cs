@@ -509,53 +509,53 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.TypeActe.Add(ligneRSA.Substring(debutActes + i * 24, 7).ToUpper());
                 }
 
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    monRSA.ActeCCAM = Tools.RecordCodeMa009 + ";";
+                    monRSA.ActeCCAM = Tools.CodeActeMa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc007 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc007 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeA001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeA001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeA001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeC003))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeC003 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeC003 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa011 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa011 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc018 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc018 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc004 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc004 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGa009 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGc027 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGc027 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMa010 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMa010 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc006 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc006 + ";";
                 }
                 if (!monRSA.SejourHPP)
                 {
@@ -734,53 +734,53 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.TypeActe.Add(ligneRSA.Substring(debutActes + i * 24, 7).ToUpper());
                 }
 
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    monRSA.ActeCCAM = Tools.RecordCodeMa009 + ";";
+                    monRSA.ActeCCAM = Tools.CodeActeMa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc007 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc007 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeA001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeA001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeA001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeC003))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeC003 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeC003 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa011 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa011 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc018 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc018 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc004 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc004 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGa009 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGc027 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGc027 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMa010 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMa010 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc006 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc006 + ";";
                 }
                 if (!monRSA.SejourHPP)
                 {
@@ -973,53 +973,53 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.TypeActe.Add(ligneRSA.Substring(debutActes + i * 24, 7).ToUpper());
                 }
 
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    monRSA.ActeCCAM = Tools.RecordCodeMa009 + ";";
+                    monRSA.ActeCCAM = Tools.CodeActeMa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc007 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc007 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeA001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeA001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeA001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeC003))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeC003 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeC003 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa011 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa011 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc018 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc018 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc004 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc004 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGa009 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGc027 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGc027 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMa010 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMa010 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc006 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc006 + ";";
                 }
                 if (!monRSA.SejourHPP)
                 {
@@ -1204,53 +1204,53 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.TypeActe.Add(ligneRSA.Substring(debutActes + i * 24, 7).ToUpper());
                 }
 
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    monRSA.ActeCCAM = Tools.RecordCodeMa009 + ";";
+                    monRSA.ActeCCAM = Tools.CodeActeMa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc007 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc007 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeA001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeA001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeA001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeC003))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeC003 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeC003 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa011 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa011 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc018 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc018 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc004 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc004 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGa009 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGc027 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGc027 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMa010 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMa010 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc006 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc006 + ";";
                 }
                 if (!monRSA.SejourHPP)
                 {
@@ -1421,53 +1421,53 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.TypeActe.Add(ligneRSA.Substring(debutActes + i * 24, 7).ToUpper());
                 }
 
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    monRSA.ActeCCAM = Tools.RecordCodeMa009 + ";";
+                    monRSA.ActeCCAM = Tools.CodeActeMa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc007 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc007 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeA001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeA001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeA001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeC003))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeC003 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeC003 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa011 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa011 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc018 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc018 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFa001 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFa001 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeFc004 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeFc004 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGa009 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGa009 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeGc027 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeGc027 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMa010 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMa010 + ";";
                 }
-                if (monRSA.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (monRSA.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.RecordCodeMc006 + ";";
+                    monRSA.ActeCCAM = monRSA.ActeCCAM + Tools.CodeActeMc006 + ";";
                 }
                 if (!monRSA.SejourHPP)
                 {

@@ -1104,53 +1104,53 @@ namespace Quatevia.Lotas.Domaine
                 {
                     result.TypeActe.Add(ligneRSA.Substring(posDebCCAM + (k * lenCCAM), 7).ToUpper());
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (result.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    result.ActeCCAM = Tools.RecordCodeMa009 + "#";
+                    result.ActeCCAM = Tools.CodeActeMa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (result.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc007 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc007 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeA001))
+                if (result.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeA001 + "#";
+                    result.ActeCCAM += Tools.CodeActeA001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeC003))
+                if (result.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    result.ActeCCAM += Tools.RecordCodeC003 + "#";
+                    result.ActeCCAM += Tools.CodeActeC003 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (result.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa011 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa011 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (result.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc018 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc018 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (result.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa001 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (result.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc004 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc004 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (result.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGa009 + "#";
+                    result.ActeCCAM += Tools.CodeActeGa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (result.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGc027 + "#";
+                    result.ActeCCAM += Tools.CodeActeGc027 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (result.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMa010 + "#";
+                    result.ActeCCAM += Tools.CodeActeMa010 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (result.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc006 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc006 + "#";
                 }
                 // si pas EG, recherche d'indicateurs de sous cotation en Z5120, DAS HP
                 //cas reclass -> pas de DAS s HP
@@ -1325,53 +1325,53 @@ namespace Quatevia.Lotas.Domaine
                 {
                     result.TypeActe.Add(ligneRSA.Substring(posDebCCAM + (k * lenCCAM), 7).ToUpper());
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (result.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    result.ActeCCAM = Tools.RecordCodeMa009 + "#";
+                    result.ActeCCAM = Tools.CodeActeMa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (result.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc007 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc007 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeA001))
+                if (result.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeA001 + "#";
+                    result.ActeCCAM += Tools.CodeActeA001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeC003))
+                if (result.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    result.ActeCCAM += Tools.RecordCodeC003 + "#";
+                    result.ActeCCAM += Tools.CodeActeC003 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (result.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa011 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa011 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (result.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc018 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc018 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (result.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa001 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (result.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc004 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc004 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (result.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGa009 + "#";
+                    result.ActeCCAM += Tools.CodeActeGa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (result.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGc027 + "#";
+                    result.ActeCCAM += Tools.CodeActeGc027 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (result.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMa010 + "#";
+                    result.ActeCCAM += Tools.CodeActeMa010 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (result.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc006 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc006 + "#";
                 }
                 // si pas EG, recherche d'indicateurs de sous cotation en Z5120, DAS HP
                 //cas reclass -> pas de DAS s HP
@@ -1557,53 +1557,53 @@ namespace Quatevia.Lotas.Domaine
                 {
                     result.TypeActe.Add(ligneRSA.Substring(posDebCCAM + (k * lenCCAM), 7).ToUpper());
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (result.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    result.ActeCCAM = Tools.RecordCodeMa009 + "#";
+                    result.ActeCCAM = Tools.CodeActeMa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (result.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc007 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc007 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeA001))
+                if (result.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeA001 + "#";
+                    result.ActeCCAM += Tools.CodeActeA001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeC003))
+                if (result.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    result.ActeCCAM += Tools.RecordCodeC003 + "#";
+                    result.ActeCCAM += Tools.CodeActeC003 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (result.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa011 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa011 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (result.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc018 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc018 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (result.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa001 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (result.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc004 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc004 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (result.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGa009 + "#";
+                    result.ActeCCAM += Tools.CodeActeGa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (result.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGc027 + "#";
+                    result.ActeCCAM += Tools.CodeActeGc027 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (result.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMa010 + "#";
+                    result.ActeCCAM += Tools.CodeActeMa010 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (result.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc006 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc006 + "#";
                 }
                 // si pas EG, recherche d'indicateurs de sous cotation en Z5120, DAS HP
                 //cas reclass -> pas de DAS s HP
@@ -1778,53 +1778,53 @@ namespace Quatevia.Lotas.Domaine
                 {
                     result.TypeActe.Add(ligneRSA.Substring(posDebCCAM + (k * lenCCAM), 7).ToUpper());
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa009))
+                if (result.TypeActe.Contains(Tools.CodeActeMa009))
                 {
-                    result.ActeCCAM = Tools.RecordCodeMa009 + "#";
+                    result.ActeCCAM = Tools.CodeActeMa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc007))
+                if (result.TypeActe.Contains(Tools.CodeActeMc007))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc007 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc007 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeA001))
+                if (result.TypeActe.Contains(Tools.CodeActeA001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeA001 + "#";
+                    result.ActeCCAM += Tools.CodeActeA001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeC003))
+                if (result.TypeActe.Contains(Tools.CodeActeC003))
                 {
-                    result.ActeCCAM += Tools.RecordCodeC003 + "#";
+                    result.ActeCCAM += Tools.CodeActeC003 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa011))
+                if (result.TypeActe.Contains(Tools.CodeActeFa011))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa011 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa011 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc018))
+                if (result.TypeActe.Contains(Tools.CodeActeFc018))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc018 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc018 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFa001))
+                if (result.TypeActe.Contains(Tools.CodeActeFa001))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFa001 + "#";
+                    result.ActeCCAM += Tools.CodeActeFa001 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeFc004))
+                if (result.TypeActe.Contains(Tools.CodeActeFc004))
                 {
-                    result.ActeCCAM += Tools.RecordCodeFc004 + "#";
+                    result.ActeCCAM += Tools.CodeActeFc004 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGa009))
+                if (result.TypeActe.Contains(Tools.CodeActeGa009))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGa009 + "#";
+                    result.ActeCCAM += Tools.CodeActeGa009 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeGc027))
+                if (result.TypeActe.Contains(Tools.CodeActeGc027))
                 {
-                    result.ActeCCAM += Tools.RecordCodeGc027 + "#";
+                    result.ActeCCAM += Tools.CodeActeGc027 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMa010))
+                if (result.TypeActe.Contains(Tools.CodeActeMa010))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMa010 + "#";
+                    result.ActeCCAM += Tools.CodeActeMa010 + "#";
                 }
-                if (result.TypeActe.Contains(Tools.RecordCodeMc006))
+                if (result.TypeActe.Contains(Tools.CodeActeMc006))
                 {
-                    result.ActeCCAM += Tools.RecordCodeMc006 + "#";
+                    result.ActeCCAM += Tools.CodeActeMc006 + "#";
                 }
                 // si pas EG, recherche d'indicateurs de sous cotation en Z5120, DAS HP
                 //cas reclass -> pas de DAS s HP

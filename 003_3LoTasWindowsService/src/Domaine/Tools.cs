@@ -6,23 +6,23 @@ namespace Quatevia.Lotas.Domaine
 {
     public static class Tools
     {
-        public static string RecordCodeA001 = "HFCA001";
-        public static string RecordCodeC003 = "HFCC003";
-        public static string RecordCodeFa001 = "HFFA001";
-        public static string RecordCodeFa011 = "HFFA011";
-        public static string RecordCodeFc004 = "HFFC004";
-        public static string RecordCodeFc018 = "HFFC018";
-        public static string RecordCodeMa009 = "HFMA009";
-        public static string RecordCodeMa010 = "HFMA010";
-        public static string RecordCodeMc006 = "HFMC006";
-        public static string RecordCodeMc007 = "HFMC007";
-        public static string RecordCodeGa009 = "HGCA009";
-        public static string RecordCodeGc027 = "HGCC027";
-        public static string RecordCodeKc001 = "HFKC001";
-        public static string RecordCodeKa002 = "HFKA002";
-        public static string RecordCodeKa001 = "HFKA001";
-        public static string RecordCodeMc008 = "HFMC008";
-        public static string RecordCodeMa011 = "HFMA011";
+        public static string CodeActeA001 = "HFCA001";
+        public static string CodeActeC003 = "HFCC003";
+        public static string CodeActeFa001 = "HFFA001";
+        public static string CodeActeFa011 = "HFFA011";
+        public static string CodeActeFc004 = "HFFC004";
+        public static string CodeActeFc018 = "HFFC018";
+        public static string CodeActeMa009 = "HFMA009";
+        public static string CodeActeMa010 = "HFMA010";
+        public static string CodeActeMc006 = "HFMC006";
+        public static string CodeActeMc007 = "HFMC007";
+        public static string CodeActeGa009 = "HGCA009";
+        public static string CodeActeGc027 = "HGCC027";
+        public static string CodeActeKc001 = "HFKC001";
+        public static string CodeActeKa002 = "HFKA002";
+        public static string CodeActeKa001 = "HFKA001";
+        public static string CodeActeMc008 = "HFMC008";
+        public static string CodeActeMa011 = "HFMA011";
     }
     public class Sta
     {
