@@ -101,7 +101,7 @@ namespace Quatevia.Lotas.Tests
             ReglagesRep.Default.RepertoireSauvegarde = Outils.NouveauDossier();
             var fenetre = new frmLotasCA();
             ((TextBox)Outils.Champ(fenetre, "txtNoFiness")).Text = "930000001";
-            Outils.Appeler(fenetre, "txtNoFiness_Validated", null, new CancelEventArgs());
+            Outils.Appeler(fenetre, "txtNoFiness_Validating", null, new CancelEventArgs());
             ((ComboBox)Outils.Champ(fenetre, "cbxFinessGEO")).SelectedIndex = 0;
             ((CheckBox)Outils.Champ(fenetre, "ckbReindexerCsv")).Checked = false;
             ((TextBox)Outils.Champ(fenetre, "txtRepCsv")).Text = genrsa;

@@ -292,7 +292,7 @@ namespace Quatevia.Lotas
 			this.txtNoFiness.Name = "txtNoFiness";
 			this.txtNoFiness.Size = new System.Drawing.Size(125, 20);
 			this.txtNoFiness.TabIndex = 1;
-			this.txtNoFiness.Validating += new System.ComponentModel.CancelEventHandler(this.txtNoFiness_Validated);
+			this.txtNoFiness.Validating += new System.ComponentModel.CancelEventHandler(this.txtNoFiness_Validating);
 			// 
 			// lblFiness
 			// 
@@ -1415,7 +1415,7 @@ namespace Quatevia.Lotas
 
 					if(nomfinessfichier[1] == year)
 					{
-						string sNePop = nomfinessfichier[0].ToString()
+						string sNePop = nomfinessfichier[0]
 								.Replace("/", "");
 						string sTime = nomfinessfichier[3].Substring(0, 14);
 						DateTime MyDateTime = new DateTime(
@@ -1586,16 +1586,16 @@ namespace Quatevia.Lotas
 										+ ConfigurationManager.AppSettings["RepTmp"];
 								ziparch.Unzip();
 
-								foreach(string VARIABLE in Directory.GetFiles(
+								foreach(string fichier in Directory.GetFiles(
 										Settings.Default.RepertoireTravail
 										+ ConfigurationManager.AppSettings["RepTmp"]
 								))
 								{
-									if(VARIABLE.Contains("RssGlobal"))
+									if(fichier.Contains("RssGlobal"))
 									{
 										//Traitement des RSSGlobaux
 										var q = from FileRowArray in
-												File.ReadAllLines(VARIABLE, System.Text.Encoding.Default)
+												File.ReadAllLines(fichier, System.Text.Encoding.Default)
 												.Skip(1)
 														//Transformation de la ligne en tableau de chaine de caractère
 												let TableauChaineDecoupee =
@@ -1739,7 +1739,7 @@ namespace Quatevia.Lotas
 			toolTip1.SetToolTip(txtRepCsv, txtRepCsv.Text);
 		}
 
-		private void txtNoFiness_Validated(object o,
+		private void txtNoFiness_Validating(object o,
 				CancelEventArgs s)
 		{
 			cbxFinessGEO.Text = string.Empty;
