@@ -168,11 +168,11 @@ namespace Quatevia.LotasBase
                 {
                     Directory.CreateDirectory(Outils.ParamRep.Properties.Settings.Default.RepertoireSauvegarde);
                 }
-                QuateviaZipNetLib quatevia = new QuateviaZipNetLib();
-                quatevia.AddFileToZip(fichierXmlouJson);
-                quatevia.AddFileToZip(fichierTxt);
-                quatevia.ZipFileName = Outils.ParamRep.Properties.Settings.Default.RepertoireSauvegarde + StringLookup.GetString(340) + finess + StringLookup.GetString(172) + annee + StringLookup.GetString(172) + mois + StringLookup.GetString(172) + date + GetFileExtensionTheme(theme) + StringLookup.GetString(346);
-                quatevia.Zip();
+                QuateviaZipNetLib zip = new QuateviaZipNetLib();
+                zip.AddFileToZip(fichierXmlouJson);
+                zip.AddFileToZip(fichierTxt);
+                zip.ZipFileName = Outils.ParamRep.Properties.Settings.Default.RepertoireSauvegarde + StringLookup.GetString(340) + finess + StringLookup.GetString(172) + annee + StringLookup.GetString(172) + mois + StringLookup.GetString(172) + date + GetFileExtensionTheme(theme) + StringLookup.GetString(346);
+                zip.Zip();
             }
             catch (System.Exception ex)
             {
@@ -183,16 +183,16 @@ namespace Quatevia.LotasBase
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void TransmissionArchive(string YearOfData, string NomArchive, Theme theme)
         {
-            string NomArchc = string.Empty;
+            string archiveATransmettre = string.Empty;
             string datefichier;
             DateTime datefile;
             try
             {
                 #region référence nom fichier SARE
                 LogManager.trace(StringLookup.GetString(358) + NomArchive);
-                string[] ListefichierPod = Directory.GetFiles(Outils.ParamRep.Properties.Settings.Default.RepertoireTravail + ConfigurationManager.AppSettings[StringLookup.GetString(128)], StringLookup.GetString(432) + GetFileExtensionTheme(theme) + StringLookup.GetString(178));
+                string[] ListefichierEpop = Directory.GetFiles(Outils.ParamRep.Properties.Settings.Default.RepertoireTravail + ConfigurationManager.AppSettings[StringLookup.GetString(128)], StringLookup.GetString(432) + GetFileExtensionTheme(theme) + StringLookup.GetString(178));
 
-                foreach (string fichierEnvoi in ListefichierPod)
+                foreach (string fichierEnvoi in ListefichierEpop)
                 {
                     try
                     {
@@ -206,7 +206,7 @@ namespace Quatevia.LotasBase
                             if (datefile.CompareTo(Convert.ToDateTime(NomArchive.Split(StringLookup.GetString(440).ToCharArray())[1].Trim())) == 0)
                             {
                                 LogManager.trace(StringLookup.GetString(446) + fichierEnvoi + StringLookup.GetString(470));
-                                NomArchc = fichierEnvoi;
+                                archiveATransmettre = fichierEnvoi;
                                 break;
                             }
                         }
@@ -216,12 +216,12 @@ namespace Quatevia.LotasBase
                 #endregion
                 #region Transmission
 
-                if (NomArchc != string.Empty)
+                if (archiveATransmettre != string.Empty)
                 {
                     EPOPClientConfiguration config = new EPOPClientConfiguration();
                     config.LoadFromFile();
                     Basket basketOut = new Basket("");
-                    basketOut.AddFile(NomArchc);
+                    basketOut.AddFile(archiveATransmettre);
                     config.EpmsiURL = ConfigurationManager.AppSettings[StringLookup.GetString(490)];
 
                     if (ClientTransmitter.TransmitBasket(basketOut, config))

@@ -135,11 +135,11 @@ namespace Quatevia.Lotas.Domaine
                 {
                     return null;
                 }
-                var classeatbir = new StaDATA()
+                var classesta = new StaDATA()
                 {
                     FinessGeo = tabligne[1],
                     SignSTA = tabligne[2],
-                }; return classeatbir.FinessGeo == FinessGeo ? classeatbir : null;
+                }; return classesta.FinessGeo == FinessGeo ? classesta : null;
             }
             catch
             {
