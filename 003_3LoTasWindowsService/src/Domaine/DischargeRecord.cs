@@ -416,7 +416,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
                 monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
-                int nbRANpatho = 0;
+                int nbJoursCumules = 0;
 
                 monRSA.MatPrem2j = monRSA.GhmGenrsa.StartsWith("28Z27Z");
                 monRSA.SejourMultirum = monRSA.NbRum > 1;
@@ -440,7 +440,7 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
-                    if (nbRANpatho < 2 && i < 2)
+                    if (nbJoursCumules < 2 && i < 2)
                     {
                         monRSA.ReaPrem2j = monRSA.ReaPrem2j || monRSA.TypeUm.Contains("U151");
                         monRSA.SiPrem2j = monRSA.SiPrem2j || monRSA.TypeUm.Contains("U152");
@@ -448,7 +448,7 @@ namespace Quatevia.Lotas.Domaine
                         monRSA.ScPrem2j = monRSA.ScPrem2j || monRSA.TypeUm.Contains("U154");
                         monRSA.ZsPrem2j = monRSA.ZsPrem2j || monRSA.TypeUm.Contains("U156");
                     }
-                    nbRANpatho = nbRANpatho + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 36 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
+                    nbJoursCumules = nbJoursCumules + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 36 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
                     if (i == 0 && ligneRSA.Substring(ixTypeUM + 5 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 9) == sFinessGeo)
                     {
                         monRSA.FinessGeo = ligneRSA.Substring(ixTypeUM + 5 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 9);
@@ -640,7 +640,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
                 monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
-                int nbRANpatho = 0;
+                int nbJoursCumules = 0;
 
                 monRSA.MatPrem2j = monRSA.GhmGenrsa.StartsWith("28Z27Z");
                 monRSA.SejourMultirum = monRSA.NbRum > 1;
@@ -667,7 +667,7 @@ namespace Quatevia.Lotas.Domaine
                         monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 6) + ";";
                         monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 4) + ";";
                         monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 4) + ";";
-                        if (nbRANpatho < 2 && i < 2)
+                        if (nbJoursCumules < 2 && i < 2)
                         {
                             monRSA.ReaPrem2j = monRSA.ReaPrem2j || monRSA.TypeUm.Contains("U151");
                             monRSA.SiPrem2j = monRSA.SiPrem2j || monRSA.TypeUm.Contains("U152");
@@ -675,7 +675,7 @@ namespace Quatevia.Lotas.Domaine
                             monRSA.ScPrem2j = monRSA.ScPrem2j || monRSA.TypeUm.Contains("U154");
                             monRSA.ZsPrem2j = monRSA.ZsPrem2j || monRSA.TypeUm.Contains("U156");
                         }
-                        nbRANpatho = nbRANpatho + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 36 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 4), 0);
+                        nbJoursCumules = nbJoursCumules + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 36 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 4), 0);
                         monRSA.FinessGeo = ligneRSA.Substring(ixTypeUM + 5 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * 61, 9);
                         monRSA.TypeUm1erP = (monRSA.TypeUm.Substring(3, 1) == "M" ? true : false);
                         monRSA.IsShortStayUnit = (monRSA.TypeUm.Contains("U156") && monRSA.NbRum == 1 ? true : false);
@@ -878,7 +878,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
                 monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
-                int nbRANpatho = 0;
+                int nbJoursCumules = 0;
 
                 monRSA.MatPrem2j = monRSA.GhmGenrsa.StartsWith("28Z27Z");
                 monRSA.SejourMultirum = monRSA.NbRum > 1;
@@ -904,7 +904,7 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
-                    if (nbRANpatho < 2 && i < 2)
+                    if (nbJoursCumules < 2 && i < 2)
                     {
                         monRSA.ReaPrem2j = monRSA.ReaPrem2j || monRSA.TypeUm.Contains("U151");
                         monRSA.SiPrem2j = monRSA.SiPrem2j || monRSA.TypeUm.Contains("U152");
@@ -912,7 +912,7 @@ namespace Quatevia.Lotas.Domaine
                         monRSA.ScPrem2j = monRSA.ScPrem2j || monRSA.TypeUm.Contains("U154");
                         monRSA.ZsPrem2j = monRSA.ZsPrem2j || monRSA.TypeUm.Contains("U156");
                     }
-                    nbRANpatho = nbRANpatho + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 37 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
+                    nbJoursCumules = nbJoursCumules + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 37 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
                     if (i == indiceUMporteDP)
                     {
                         monRSA.FinessGeo = ligneRSA.Substring(ixTypeUM + 6 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 9);
@@ -1109,7 +1109,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(227, 5), 0); // 227 à 232 en RAPIDE
                 monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
-                int nbRANpatho = 0;
+                int nbJoursCumules = 0;
 
                 monRSA.MatPrem2j = monRSA.GhmGenrsa.StartsWith("28Z27Z");
                 monRSA.SejourMultirum = monRSA.NbRum > 1;
@@ -1135,7 +1135,7 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.RumRelatedDiagnoses = monRSA.RumRelatedDiagnoses + ligneRSA.Substring(ixTypeUM + 21 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 41 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 51 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
-                    if (nbRANpatho < 2 && i < 2)
+                    if (nbJoursCumules < 2 && i < 2)
                     {
                         monRSA.ReaPrem2j = monRSA.ReaPrem2j || monRSA.TypeUm.Contains("U151");
                         monRSA.SiPrem2j = monRSA.SiPrem2j || monRSA.TypeUm.Contains("U152");
@@ -1143,7 +1143,7 @@ namespace Quatevia.Lotas.Domaine
                         monRSA.ScPrem2j = monRSA.ScPrem2j || monRSA.TypeUm.Contains("U154");
                         monRSA.ZsPrem2j = monRSA.ZsPrem2j || monRSA.TypeUm.Contains("U156");
                     }
-                    nbRANpatho = nbRANpatho + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 37 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
+                    nbJoursCumules = nbJoursCumules + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 37 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
                     if (i == indiceUMporteDP)
                     {
                         monRSA.FinessGeo = ligneRSA.Substring(ixTypeUM + 6 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 9);
@@ -1333,7 +1333,7 @@ namespace Quatevia.Lotas.Domaine
                 monRSA.NbActes = UtilsLoTas.ConvertInteger(ligneRSA.Substring(218, 5), 0);
                 monRSA.ListDasOBE = monRSA.DrOBE != string.Empty ? monRSA.DrOBE + ";" : "";
 
-                int nbRANpatho = 0;
+                int nbJoursCumules = 0;
 
                 monRSA.MatPrem2j = monRSA.GhmGenrsa.StartsWith("28Z27Z");
                 monRSA.SejourMultirum = monRSA.NbRum > 1;
@@ -1358,7 +1358,7 @@ namespace Quatevia.Lotas.Domaine
                     monRSA.RumRelatedDiagnoses += ligneRSA.Substring(ixTypeUM + 20 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 6);
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 40 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
                     monRSA.TypeUm = monRSA.TypeUm + ligneRSA.Substring(ixTypeUM + 50 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4) + ";";
-                    if (nbRANpatho < 2 && i < 2)
+                    if (nbJoursCumules < 2 && i < 2)
                     {
                         monRSA.ReaPrem2j = monRSA.ReaPrem2j || monRSA.TypeUm.Contains("U151");
                         monRSA.SiPrem2j = monRSA.SiPrem2j || monRSA.TypeUm.Contains("U152");
@@ -1366,7 +1366,7 @@ namespace Quatevia.Lotas.Domaine
                         monRSA.ScPrem2j = monRSA.ScPrem2j || monRSA.TypeUm.Contains("U154");
                         monRSA.ZsPrem2j = monRSA.ZsPrem2j || monRSA.TypeUm.Contains("U156");
                     }
-                    nbRANpatho = nbRANpatho + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 36 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
+                    nbJoursCumules = nbJoursCumules + UtilsLoTas.ConvertInteger(ligneRSA.Substring(ixTypeUM + 36 + nbIndiceSupREP * 7 + nbSupReaForfaitaire * 2 + i * increUM, 4), 0);
                 }
                 monRSA.TypeUm1erP = monRSA.TypeUm.Substring(3, 1) == "M" ? true : false;
                 monRSA.IsShortStayUnit = monRSA.TypeUm.Substring(0, 4) == "U156" ? true : false;
