@@ -6,17 +6,17 @@ namespace Quatevia.Lotas.Domaine
 {
     public class AnonymousStayRecord
     {
-        private static readonly int _IDRSA_FROM = 21;
-        private static readonly int _IDRSA_LENGTH = 9;
+        private static readonly int _CodeRetour_FROM = 21;
+        private static readonly int _CodeRetour_LENGTH = 9;
 
         private static readonly int _NumeroAnonyme_FROM = 30;
         private static readonly int _NumeroAnonyme_LENGTH = 17;
 
-        private static readonly int _NumeroIPP_FROM = 64;
-        private static readonly int _NumeroIPP_LENGTH = 5;
+        private static readonly int _NumSejour_FROM = 64;
+        private static readonly int _NumSejour_LENGTH = 5;
 
-        private static readonly int _NumeroAdmin_FROM = 69;
-        private static readonly int _NumeroAdmin_LENGTH = 10;
+        private static readonly int _IndexRSA_FROM = 69;
+        private static readonly int _IndexRSA_LENGTH = 10;
 
         public int IndexRSA { get; set; }
 
@@ -37,14 +37,14 @@ namespace Quatevia.Lotas.Domaine
         {
             try
             {
-                AnonymousStayRecord retavAno = new AnonymousStayRecord
+                AnonymousStayRecord donneeAno = new AnonymousStayRecord
                 {
-                    IndexRSA = UtilsLoTas.ConvertInteger(ligneAno.Substring(_NumeroAdmin_FROM, _NumeroAdmin_LENGTH), 0),
-                    NumSejour = UtilsLoTas.ConvertInteger(ligneAno.Substring(_NumeroIPP_FROM, _NumeroIPP_LENGTH), 0),
+                    IndexRSA = UtilsLoTas.ConvertInteger(ligneAno.Substring(_IndexRSA_FROM, _IndexRSA_LENGTH), 0),
+                    NumSejour = UtilsLoTas.ConvertInteger(ligneAno.Substring(_NumSejour_FROM, _NumSejour_LENGTH), 0),
                     NumeroAnonyme = ligneAno.Substring(_NumeroAnonyme_FROM, _NumeroAnonyme_LENGTH),
-                    CodeRetour = ligneAno.Substring(_IDRSA_FROM, _IDRSA_LENGTH).Replace(UtilsLoTas.SPACE_STRING, String.Empty)
+                    CodeRetour = ligneAno.Substring(_CodeRetour_FROM, _CodeRetour_LENGTH).Replace(UtilsLoTas.SPACE_STRING, String.Empty)
                 };
-                return retavAno;
+                return donneeAno;
             }
             catch
             {
@@ -77,12 +77,12 @@ namespace Quatevia.Lotas.Domaine
                 }
 
 
-                AnonymousStayRecord retavAno = new AnonymousStayRecord
+                AnonymousStayRecord donneeAno = new AnonymousStayRecord
                 {
                     NumeroAdmin = ligneAno.Substring(40, 20),
                     NumeroIPP = ligneAno.Substring(400, 20)
                 };
-                return retavAno;
+                return donneeAno;
             }
             catch
             {
