@@ -106,7 +106,7 @@ namespace Quatevia.LotasBase
             }
             catch (System.Exception ex)
             {
-                new LotasException(ex.Message, ex.StackTrace, ex, new StackFrame().GetMethod().Name);
+                throw new LotasException(ex.Message, ex.StackTrace, ex, new StackFrame().GetMethod().Name);
                 return string.Empty;
             }
         }
@@ -154,7 +154,7 @@ namespace Quatevia.LotasBase
             }
             catch (System.Exception ex)
             {
-                new LotasException(ex.Message, ex.StackTrace, ex, new StackFrame().GetMethod().Name);
+                throw new LotasException(ex.Message, ex.StackTrace, ex, new StackFrame().GetMethod().Name);
                 return string.Empty;
             }
         }

@@ -59,10 +59,10 @@ namespace Quatevia.Lotas.Tests
         }
 
         [Fact]
-        public void LotasException_TraceLeContexteEtLeveLExceptionQuiLePorte()
+        public void LotasException_TraceLeContexteEtLePorteDansSonMessage()
         {
             var initiale = new InvalidOperationException("initiale");
-            Exception levee = Assert.Throws<Exception>(() => new LotasException("message", "pile", initiale, "Contexte42"));
+            var levee = new LotasException("message", "pile", initiale, "Contexte42");
 
             Assert.Equal("Contextuelle : Contexte42\r\nException Initiale : message", levee.Message);
             Assert.Same(initiale, levee.InnerException);
@@ -83,7 +83,7 @@ namespace Quatevia.Lotas.Tests
             Assert.Equal(travail + "/ArchivesEpop/750000001.2021.12.10122021143000.ATBIR.LOTAS.zip", archive);
             Assert.Equal(new[] { "descripteur.xml", "resultat.json" }, Entrees(archiveGeo));
             Assert.Equal(new[] { "descripteur.xml", "resultat.json" }, Entrees(archive));
-            Assert.Throws<Exception>(() => Tools.EcrireArchiveEpop(Path.Combine(travail, "absent.json"), "750000001", "10122021143000", "MCO", Tools.Theme.CA, "signature", "2021", "12"));
+            Assert.Throws<LotasException>(() => Tools.EcrireArchiveEpop(Path.Combine(travail, "absent.json"), "750000001", "10122021143000", "MCO", Tools.Theme.CA, "signature", "2021", "12"));
         }
 
         [Fact]
@@ -96,7 +96,7 @@ namespace Quatevia.Lotas.Tests
             Tools.EcrireSauvegarde(Fichier(dossier, "a.json"), Fichier(dossier, "a.RssGlobal.txt"), "750000001", "10122021143000", Tools.Theme.CA, "2021", "12");
 
             Assert.Equal(new[] { "a.json", "a.RssGlobal.txt" }, Entrees(sauvegarde + "/750000001.2021.12.10122021143000CA.zip"));
-            Assert.Throws<Exception>(() => Tools.EcrireSauvegarde(Path.Combine(dossier, "absent"), Path.Combine(dossier, "absent"), "750000001", "10122021143000", Tools.Theme.CA, "2021", "12"));
+            Assert.Throws<LotasException>(() => Tools.EcrireSauvegarde(Path.Combine(dossier, "absent"), Path.Combine(dossier, "absent"), "750000001", "10122021143000", Tools.Theme.CA, "2021", "12"));
         }
 
         [Fact]
@@ -151,7 +151,7 @@ namespace Quatevia.Lotas.Tests
                 serveur.Arreter();
             }
 
-            Exception indisponible = Assert.Throws<Exception>(() => import.RecupereFichierValiderEPmsi("750000001", 2021, 12, Statut.Active, "MCO", sauvegarde));
+            Exception indisponible = Assert.Throws<LotasException>(() => import.RecupereFichierValiderEPmsi("750000001", 2021, 12, Statut.Active, "MCO", sauvegarde));
             Assert.Contains("Le serveur d'échange e-PMSI est indisponible", indisponible.Message);
         }
 

@@ -5,10 +5,9 @@ namespace Quatevia.LotasBase.Common
     public class LotasException : Exception
     {
         public LotasException(string message, string starckTrace , Exception innerException , string Context)
-            : base(message, innerException)
+            : base(string.Format("Contextuelle : {0}\r\nException Initiale : {1}" , Context , message ) , innerException)
         {
             LogManager.trace( string.Format("Contextuelle : {0}\r\nException Initiale : {1}\r\nStarck Trace : {2}" , Context , message , starckTrace ) );
-            throw new Exception ( string.Format("Contextuelle : {0}\r\nException Initiale : {1}" , Context , message ) , innerException);
             
         }
     }
