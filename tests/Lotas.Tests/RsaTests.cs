@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Quatevia.Lotas.Domaine;
@@ -58,12 +59,12 @@ namespace Quatevia.Lotas.Tests
         }
 
         [Fact]
-        public void ParseLigneRSA_RefuseUnAutreFinessOuUneLigneTropCourte()
+        public void ParseLigneRSA_RefuseUnAutreFinessEtSignaleUneLigneTropCourte()
         {
             Assert.Null(DischargeRecord.ParseLigneRSA("750000002", LigneRsa));
-            Assert.Null(DischargeRecord.ParseLigneRSA("750000001", LigneRsa.Substring(0, 300)));
-            Assert.Null(DischargeRecord.ParseLigneRSA("court"));
-            Assert.Null(DischargeRecord.ParseLigneRSADPA("750000001", "court"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => DischargeRecord.ParseLigneRSA("750000001", LigneRsa.Substring(0, 300)));
+            Assert.Throws<ArgumentOutOfRangeException>(() => DischargeRecord.ParseLigneRSA("court"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => DischargeRecord.ParseLigneRSADPA("750000001", "court"));
         }
 
         [Fact]
@@ -149,7 +150,8 @@ namespace Quatevia.Lotas.Tests
             Assert.True(rsa.VerifRsaDansList(new List<Rsa225_old> { rsa }));
 
             Assert.Null(Rsa225_old.ParseLigneRSA("750000002", LigneRsa225));
-            Assert.Null(Rsa225_old.ParseLigneRSA("750000001", "court"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => Rsa225_old.ParseLigneRSA("750000001", "court"));
+            Assert.Throws<NullReferenceException>(() => Rsa225_old.ParseLigneRSA(LigneRsa225.Remove(50, 2).Insert(50, "00")));
             Assert.Equal("750000001", Rsa225_old.ParseLigneRSA(LigneRsa225).FinessGeo);
         }
 

@@ -582,7 +582,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
 
         }
@@ -807,7 +807,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
 
         }
@@ -1046,7 +1046,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
 
         }
@@ -1277,7 +1277,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
 
         }
@@ -1487,7 +1487,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
         }
 

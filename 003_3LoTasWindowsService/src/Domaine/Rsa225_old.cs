@@ -1174,7 +1174,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
         }
 
@@ -1395,7 +1395,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
         }
 
@@ -1627,7 +1627,7 @@ namespace Quatevia.Lotas.Domaine
             }
             catch
             {
-                return null;
+                throw;
             }
         }
 
@@ -1847,7 +1847,7 @@ namespace Quatevia.Lotas.Domaine
             catch
             {
 
-                return null;
+                throw;
             }
         }
 
