@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -116,6 +117,19 @@ namespace Quatevia.Lotas.Tests
             typeof(frmLotasCA).GetField("_AfficheMsgVersion", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fenetre, false);
             messages = Outils.Dialogues(() => Outils.Appeler(fenetre, "btnTraitement_Click", null, EventArgs.Empty));
             Assert.Equal(new[] { "No GENRSA archive 930000019.2021.12.*.zip was found in the folder " + genrsa }, messages);
+
+            // page « Not found » du module : l'erreur remonte au traitement, qui essaie l'autre FINESS, sans boîte de message
+            var serveur = Outils.DemarrerServeur(Outils.NouveauDossier());
+            MethodInfo telecharger = typeof(frmLotasCA).GetMethod("DownloadFile", BindingFlags.NonPublic | BindingFlags.Static);
+            messages = Outils.Dialogues(() => Assert.Throws<TargetInvocationException>(() => telecharger.Invoke(null,
+                new object[] { ConfigurationManager.AppSettings["EpmsiURL"] + "lotasmodule?annee=2021&periode=12&statut=Public&finess=inconnu", genrsa })));
+            serveur.Arreter();
+            Assert.Empty(messages);
+
+            // une version enregistrée illisible : l'utilisateur en est averti
+            File.WriteAllText(ReglagesRep.Default.RepertoireSauvegarde + "/930000019.2021.12.10122021143000CA.zip", "pas un zip");
+            messages = Outils.Dialogues(() => Outils.Appeler(fenetre, "cbxFinessGEO_SelectedIndexChanged", null, EventArgs.Empty));
+            Assert.NotEmpty(messages);
         }
 
         [Fact]

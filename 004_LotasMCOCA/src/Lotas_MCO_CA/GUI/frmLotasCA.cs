@@ -791,7 +791,7 @@ namespace Quatevia.Lotas
 			}
 			catch(Exception Exception)
 			{
-				if(!Exception.Message.StartsWith("Not found"))
+				if(!Exception.Message.StartsWith("'Not found'"))
 					MessageBox.Show(
 							$"Error while processing : {Exception.Message}",
 							"Processing Module Error",
@@ -1169,16 +1169,17 @@ namespace Quatevia.Lotas
 					_MyXmlService.Finess = traitementRss.Finess;
 					_MyXmlService.Statut = traitementRss.StatutEtablissement;
 
-					_DateTas = DateTime.Now.Day.ToString()
+					DateTime maintenant = DateTime.Now;
+					_DateTas = maintenant.Day.ToString()
 									.PadLeft(2, '0')
-							+ DateTime.Now.Month.ToString()
+							+ maintenant.Month.ToString()
 									.PadLeft(2, '0')
-							+ DateTime.Now.Year.ToString()
-							+ DateTime.Now.Hour.ToString()
+							+ maintenant.Year.ToString()
+							+ maintenant.Hour.ToString()
 									.PadLeft(2, '0')
-							+ DateTime.Now.Minute.ToString()
+							+ maintenant.Minute.ToString()
 									.PadLeft(2, '0')
-							+ DateTime.Now.Second.ToString()
+							+ maintenant.Second.ToString()
 									.PadLeft(2, '0');
 
 					var sZipName = traitementRss.RepertoireTmp
@@ -1673,8 +1674,14 @@ namespace Quatevia.Lotas
 							}
 						}
 					}
-					catch
+					catch(Exception Exception)
 					{
+						MessageBox.Show(
+								Exception.Message,
+								"Processing error",
+								MessageBoxButtons.OK,
+								MessageBoxIcon.Hand
+						);
 					}
 				}
 
