@@ -107,7 +107,6 @@ namespace Quatevia.LotasBase
             catch (System.Exception ex)
             {
                 throw new LotasException(ex.Message, ex.StackTrace, ex, new StackFrame().GetMethod().Name);
-                return string.Empty;
             }
         }
 
@@ -155,7 +154,6 @@ namespace Quatevia.LotasBase
             catch (System.Exception ex)
             {
                 throw new LotasException(ex.Message, ex.StackTrace, ex, new StackFrame().GetMethod().Name);
-                return string.Empty;
             }
         }
 
